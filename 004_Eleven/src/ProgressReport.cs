@@ -1,0 +1,16 @@
+namespace Eleven
+{
+    public class ProgressReport
+    {
+        public string ConversationId;
+        public int ProcessedChunks;
+        public int TotalChunks;
+
+        public ProgressReport()
+        {
+            ProcessedChunks = 0;
+            // -1 marks the total chunk count as not yet known.
+            TotalChunks = -1;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+namespace Eleven.Common
+{
+    /// <summary>
+    /// none comes first, so a default AudioExport value means no audio kept.
+    /// </summary>
+    public enum AudioExport
+    {
+        /// <summary>
+        /// Не храним аудио
+        /// </summary>
+        none,
+        
+        mp3,
+        
+        wav
+    }
+}

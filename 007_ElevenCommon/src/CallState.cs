@@ -1,0 +1,12 @@
+namespace Eleven.Common
+{
+    /// <summary>
+    /// Numbers are fixed explicitly; reordering members must not change them.
+    /// </summary>
+    public enum CallState
+    {
+        completed = 0,
+        processing = 1,
+        recording = 2,
+    }
+}

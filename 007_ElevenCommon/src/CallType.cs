@@ -1,0 +1,11 @@
+namespace Eleven.Common
+{
+    /// <summary>
+    /// Explicit values keep cyvotra as the default zero value.
+    /// </summary>
+    public enum CallType
+    {        
+        cyvotra = 0,
+        file = 1
+    }
+}

@@ -1,0 +1,9 @@
+using Eleven.Common;
+
+namespace Eleven.Common
+{
+    /// <summary>
+    /// Handlers get a single FileSavedDelegateArgs with no sender.
+    /// </summary>
+    public delegate void FileSavedEvent(FileSavedDelegateArgs args);
+}
