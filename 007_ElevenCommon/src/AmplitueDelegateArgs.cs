@@ -1,0 +1,11 @@
+using System;
+
+namespace Eleven.Common
+{
+    /// <summary>
+    /// Arguments of an AmplitueEvent.
+    /// </summary>
+    public class AmplitueDelegateArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Eleven.Common
+{
+    /// <summary>
+    /// Arguments of a FileSavedEvent.
+    /// </summary>
+    public class FileSavedDelegateArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,8 @@
+#!/bin/bash
+# Builds the solution and runs every test under Mono and Xvfb; the tests start the stand-ins they need.
+set -e
+cd "$(dirname "$0")/.."
+export MONO_IOMAP=all
+export XDG_CONFIG_HOME="$(mktemp -d)"
+dotnet build CallRecorder.slnx -nologo -v q
+xvfb-run -a mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" tests/bin/Debug/net48/Tests.dll -parallel none "$@"
