@@ -10,7 +10,7 @@ namespace Eleven.DAL.Kinvey
         private const string AppSecV2 = "YOUR_APP_SECRET";
         private const string MasterSecretV2 = "YOUR_MASTER_SECRET";
 
-        private const string KinveyBaseAddress = "https://baas.kinvey.com/";
+        private static readonly System.Uri KinveyBaseAddress = new System.Uri(System.Configuration.ConfigurationManager.AppSettings["KinveyBaseAddress"] ?? "https://baas.kinvey.com/");
 
         private string currentUserName;
         private string currentPassword;
@@ -23,12 +23,13 @@ namespace Eleven.DAL.Kinvey
         private const string IdQuery = "/?query={{\"_id\":\"{0}\"}}";
         private const string GetFileFromServerQuery = "/?query={{\"_filename\":\"{0}\"}}";
 
-        private readonly RestSharp.Deserializers.JsonDeserializer deserializer = new RestSharp.Deserializers.JsonDeserializer();
+        private readonly RestSharp.Serialization.Json.JsonDeserializer deserializer = new RestSharp.Serialization.Json.JsonDeserializer();
         private readonly RestSharp.RestClient kinveyClient = new RestSharp.RestClient();
 
         public KinveyDAL()
         {
             ProgramLanguage = "en";
+            kinveyClient.UseSerializer(() => new JsonNetSerializer());
         }
 
         public System.DateTime KinveyDateTime { get; set; }
@@ -78,7 +79,7 @@ namespace Eleven.DAL.Kinvey
         public string SignUp(string cyvotraUser, string emailAddress, string password, string metaData, string inviter)
         {
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, AppSec);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, AppSec);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.POST)
             {
@@ -120,7 +121,7 @@ namespace Eleven.DAL.Kinvey
             if (!string.IsNullOrEmpty(id))
             {
                 kinveyClient.BaseUrl = KinveyBaseAddress;
-                kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+                kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
                 var request = new RestSharp.RestRequest(RestSharp.Method.DELETE)
                 {
@@ -143,7 +144,7 @@ namespace Eleven.DAL.Kinvey
         public string GetUserIdByCyvotraLogin(string username)
         {
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
             string returnVal;
 
             var request = new RestSharp.RestRequest(RestSharp.Method.GET)
@@ -178,7 +179,7 @@ namespace Eleven.DAL.Kinvey
             Common.UserClass returnVal = null;
 
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.GET)
             {
@@ -205,7 +206,7 @@ namespace Eleven.DAL.Kinvey
             var returnVal = string.Empty;
 
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.GET)
             {
@@ -230,7 +231,7 @@ namespace Eleven.DAL.Kinvey
         public string Login(string username, string password, string cyvotraUser)
         {
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, AppSec);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, AppSec);
             string returnValue;
 
             var request = new RestSharp.RestRequest(RestSharp.Method.POST)
@@ -239,7 +240,7 @@ namespace Eleven.DAL.Kinvey
             };
 
             var resource = "/user/" + AppKey + "/login";
-            request.Resource = RestSharp.Contrib.HttpUtility.UrlEncode(resource);
+            request.Resource = System.Net.WebUtility.UrlEncode(resource);
 
             var user = new Common.UserClass { username = username, password = password };
 
@@ -294,7 +295,7 @@ namespace Eleven.DAL.Kinvey
         public void ResetPassword(string userName)
         {
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, AppSec);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, AppSec);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.POST)
             {
@@ -345,7 +346,7 @@ namespace Eleven.DAL.Kinvey
             System.TimeSpan retTime = new System.TimeSpan();
 
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var loginInfo = new Common.UserLogin
             {
@@ -390,7 +391,7 @@ namespace Eleven.DAL.Kinvey
                 throw new System.ArgumentNullException("language", "Language can not be null");
 
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.POST)
             {
@@ -429,7 +430,7 @@ namespace Eleven.DAL.Kinvey
             }
             
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.GET)
             {
@@ -471,7 +472,7 @@ namespace Eleven.DAL.Kinvey
         public void UpdatePremiumLicence(Common.PremiumLicence current)
         {
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.PUT)
             {
@@ -502,7 +503,7 @@ namespace Eleven.DAL.Kinvey
                 + username + " for " + premiumPeriod.TotalDays + " days");
             
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.POST)
                 {
@@ -534,7 +535,7 @@ namespace Eleven.DAL.Kinvey
             Common.UserConversationResponse returnValue = null;
 
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.GET)
             {
@@ -566,7 +567,7 @@ namespace Eleven.DAL.Kinvey
             Common.UserConversationResponse returnValue = null;
 
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.GET)
             {
@@ -596,7 +597,7 @@ namespace Eleven.DAL.Kinvey
         public System.Collections.Generic.List<Common.Transcript> GetTranscripts(string conversationId)
         {
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.GET)
             {
@@ -632,7 +633,7 @@ namespace Eleven.DAL.Kinvey
             transcriptResponse.time = transcriptResponse.time.Subtract(TimeDelta);
 
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.PUT)
             {
@@ -695,7 +696,7 @@ namespace Eleven.DAL.Kinvey
         public void AddTranscriptToConversation(Common.Transcript transcript)
         {
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.POST)
             {
@@ -731,7 +732,7 @@ namespace Eleven.DAL.Kinvey
                 return null;
 
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.PUT)
             {
@@ -770,7 +771,7 @@ namespace Eleven.DAL.Kinvey
             Common.UserConversationResponse returnVal = null;
 
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.GET)
             {
@@ -802,7 +803,7 @@ namespace Eleven.DAL.Kinvey
         public void LogError(string user, string coreState, string exception)
         {
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.POST)
             {
@@ -822,7 +823,7 @@ namespace Eleven.DAL.Kinvey
         public System.Collections.Generic.List<Common.ErrorClass> GetErrorsList(string userName)
         {
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.GET)
             {
@@ -845,7 +846,7 @@ namespace Eleven.DAL.Kinvey
         public System.Collections.Generic.List<Common.Share> GetSharesList(string user)
         {
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.GET)
             {
@@ -866,7 +867,7 @@ namespace Eleven.DAL.Kinvey
         public void ShareSent(string user, string shareDestination)
         {
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.POST)
             {
@@ -889,7 +890,7 @@ namespace Eleven.DAL.Kinvey
         public System.Collections.Generic.List<Common.InviteClass> GetInvitesList(string user)
         {
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.GET)
             {
@@ -909,7 +910,7 @@ namespace Eleven.DAL.Kinvey
         public void InviteSent(string user, string invitee)
         {
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.POST)
             {
@@ -951,7 +952,7 @@ namespace Eleven.DAL.Kinvey
         {
             System.Diagnostics.Trace.WriteLine("Sending to server file: " + path);
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(currentUserName, currentPassword);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(currentUserName, currentPassword);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.PUT)
             {
@@ -1021,7 +1022,7 @@ namespace Eleven.DAL.Kinvey
         {
             System.Diagnostics.Trace.WriteLine("Getting file: " + fileId);
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(currentUserName, currentPassword);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(currentUserName, currentPassword);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.GET)
             {
@@ -1059,7 +1060,7 @@ namespace Eleven.DAL.Kinvey
         public Common.PremiumLicence GetPremiumLicence(string id)
         {
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
             var query = (string)IdQuery.Clone();
             query = string.Format(query, QueryValue(id));
 
@@ -1102,7 +1103,7 @@ namespace Eleven.DAL.Kinvey
             }
 
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.GET)
             {
@@ -1141,7 +1142,7 @@ namespace Eleven.DAL.Kinvey
         public void UpdateUser(Common.UserClass currentUser)
         {
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.PUT)
             {
@@ -1158,7 +1159,7 @@ namespace Eleven.DAL.Kinvey
         public Common.ElevenSettings GetSettings()
         {
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.GET)
             {
@@ -1187,7 +1188,7 @@ namespace Eleven.DAL.Kinvey
         public System.DateTime GetInviteTime(string userName)
         {
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.GET)
             {
@@ -1221,7 +1222,7 @@ namespace Eleven.DAL.Kinvey
         public System.Collections.Generic.List<Common.UserConversationResponse> GetAllConversations(string userName)
         {
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.GET)
             {
@@ -1251,7 +1252,7 @@ namespace Eleven.DAL.Kinvey
         public System.Collections.Generic.List<Common.TranscriptResponse> GetTranscriptResponses(string conversationId)
         {
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.GET)
             {
@@ -1286,7 +1287,7 @@ namespace Eleven.DAL.Kinvey
             premiumCall.callid = callId;
 
             kinveyClient.BaseUrl = KinveyBaseAddress;
-            kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+            kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
             var request = new RestSharp.RestRequest(RestSharp.Method.POST)
             {
@@ -1309,7 +1310,7 @@ namespace Eleven.DAL.Kinvey
             try
             {
                 kinveyClient.BaseUrl = KinveyBaseAddress;
-                kinveyClient.Authenticator = new RestSharp.HttpBasicAuthenticator(AppKey, MasterSecret);
+                kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
 
                 var request = new RestSharp.RestRequest(RestSharp.Method.GET)
                 {

@@ -1,0 +1,9 @@
+namespace Eleven.Common
+{
+    /// <summary>
+    /// The data layer over the Kinvey backend.
+    /// </summary>
+    public interface IKinveyDAL
+    {
+    }
+}
