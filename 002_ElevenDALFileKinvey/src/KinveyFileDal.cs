@@ -483,6 +483,8 @@ namespace Eleven.DAL.FileKinvey
 
 		public List<UserConversationV5> GetAllConversations(string ownerName)
 		{
+			// The cached file holds its file open, so it is closed first to let it be listed too.
+			CloseCurrentFile();
 			string[] files = Directory.GetFiles(BaseOutputDir);
 			// Only paths with no '.' anywhere, including in the directory part, are treated as
 			// conversation files.
@@ -493,8 +495,7 @@ namespace Eleven.DAL.FileKinvey
 				IEncryptedFile encryptedFile = null;
 				try
 				{
-					// Each file here is opened separately and disposed in finally. The cached
-					// current file is left unchanged.
+					// Each file here is opened separately and disposed in finally.
 					encryptedFile = new EncryptedFile2(file, ownerName);
 					if(!encryptedFile.CanRead())
 					{

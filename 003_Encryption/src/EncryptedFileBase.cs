@@ -20,7 +20,7 @@ namespace Encryption
 
         public string Name
         {
-            get { return File != null ? File.Name.Substring(File.Name.LastIndexOf('\\') + 1) : string.Empty; }
+            get { return File != null ? File.Name.Substring(File.Name.LastIndexOfAny(new[] { '\\', '/' }) + 1) : string.Empty; }
         }
 
         #region Abstract part

@@ -8,5 +8,7 @@ namespace Eleven.Common
         completed = 0,
         processing = 1,
         recording = 2,
+        InProgress = 3,
+        Ringing = 4,
     }
 }

@@ -6,6 +6,9 @@ namespace Eleven.Common
     public enum CallType
     {        
         cyvotra = 0,
-        file = 1
+        file = 1,
+        Cyvotra = 2,
+        Binale = 3,
+        Outbound = 4
     }
 }
