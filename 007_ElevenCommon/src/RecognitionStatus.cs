@@ -1,7 +1,8 @@
 namespace Eleven.Common
 {
     /// <summary>
-    /// Only Ok is numbered; the rest follow in declaration order.
+    /// Only Ok is numbered; the rest follow in declaration order. The last three are another
+    /// version's names for the same outcomes and share their values.
     /// </summary>
     public enum RecognitionStatus
     {
@@ -9,6 +10,10 @@ namespace Eleven.Common
         NothingRecognized,
         FileNotFound,
         FileSizeTooLarge,
-        Retry
+        Retry,
+        FatalError,
+        NotRecognized = NothingRecognized,
+        UnrecoverableError = FileNotFound,
+        RecoverableError = FileSizeTooLarge
     }
 }

@@ -15,7 +15,7 @@ namespace NuanceRecognizer
         private const int MaxTimeout = 40000;       //maximum Timout in milliseconds
 
         // Server Configuration
-        private const string Host = "https://dictation.nuancemobility.net:443";
+        private static readonly string Host = System.Configuration.ConfigurationManager.AppSettings["NuanceHost"] ?? "https://dictation.nuancemobility.net:443";
         private const string UploadURL = "/NMDPAsrCmdServlet/dictation?appId={0}&appKey={1}&id={2}";
         private const string AppId = "YOUR_APP_ID";
         private const string AppKey = "YOUR_APP_KEY";
