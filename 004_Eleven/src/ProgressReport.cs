@@ -12,5 +12,12 @@ namespace Eleven
             // -1 marks the total chunk count as not yet known.
             TotalChunks = -1;
         }
+
+        public ProgressReport(string conversationId, int processedChunks, int totalChunks)
+        {
+            ConversationId = conversationId;
+            ProcessedChunks = processedChunks;
+            TotalChunks = totalChunks;
+        }
     }
 }

@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Eleven.Common;
 using Eleven.Common.BufferedInterfaces;
+using Eleven.Common.Extensions;
 
 namespace ControlsV5
 {

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Eleven.Common;
 using Eleven.Common.BufferedInterfaces;
+using Eleven.Common.Extensions;
 
 namespace ControlsV5
 {
@@ -165,8 +166,8 @@ namespace ControlsV5
 
             // For these state, type and tutorial combinations, a new control is built from the
             // same data and takes the old one's place.
-            if ((tData.CallState == CallState.Finished && type == typeof (ConversationV5)) || 
-                (tData.CallState == CallState.New && type == typeof (RecognitionInProcess)) ||
+            if ((tData.CallState == CallState.RecognitionInProcess && type == typeof (ConversationV5)) || 
+                (tData.CallState == CallState.Completed && type == typeof (RecognitionInProcess)) ||
                 (tData.Id == "00000000-0000-0000-0000-000000000000") ||
                 (tData.Id != "00000000-0000-0000-0000-000000000000" && tControl.IsTutorial))
             {

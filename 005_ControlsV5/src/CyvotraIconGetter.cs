@@ -175,7 +175,7 @@ namespace ControlsV5
             };
             // The request address is built from the user name. A cache hit above avoids starting a
             // worker.
-            worker.RunWorkerAsync(string.Format(@"http://avatars.example/uImgs/{0}.png", element.Username));
+            worker.RunWorkerAsync(string.Format(System.Configuration.ConfigurationManager.AppSettings["AvatarUrlFormat"] ?? @"http://avatars.example/uImgs/{0}.png", element.Username));
         }
 
         private static void SetIconToControl(UserIconsQueueElem queueElem, Image downloadedImage)

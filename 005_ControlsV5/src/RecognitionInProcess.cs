@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Eleven;
 using Eleven.Common;
 using System.Linq;
 using System.Drawing;

@@ -12,6 +12,11 @@ namespace Eleven.Common
         
         mp3,
         
-        wav
+        wav,
+
+        // Another version's names for the same choices.
+        None = none,
+        Audio = mp3,
+        Wav = wav
     }
 }

@@ -10,5 +10,9 @@ namespace Eleven.Common
         recording = 2,
         InProgress = 3,
         Ringing = 4,
+        Created = 5,
+        Completed = 6,
+        RecognitionInProcess = 7,
+        Call = 8,
     }
 }

@@ -9,6 +9,8 @@ namespace Eleven.Common
         file = 1,
         Cyvotra = 2,
         Binale = 3,
-        Outbound = 4
+        Outbound = 4,
+        Video = 5,
+        Telephony = 6
     }
 }

@@ -14,6 +14,12 @@ namespace Eleven.Common
 
         docx,
 
-        txt
+        txt,
+
+        // Another version's names for the same formats.
+        None = none,
+        Pdf = pdf,
+        Doc = docx,
+        PlainText = txt
     }
 }

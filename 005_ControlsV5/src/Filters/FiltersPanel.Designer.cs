@@ -110,10 +110,10 @@ namespace ControlsV5.Filters
         private void InitializeComponent()
         {
             panel1 = new System.Windows.Forms.Panel();
-            this.contactFilter = new ControlsV5.Filters.ContactFilter();
-            this.DateFilterControl = new ControlsV5.Filters.DateFilterControl();
-            this.FilterMain = new ControlsV5.Filters.FilterMain();
-            this.searchControl = new ControlsV5.Filters.SearchControl();
+            this.contactFilter = new ControlsV5.ContactFilter();
+            this.DateFilterControl = new ControlsV5.DateFilterControl();
+            this.FilterMain = new ControlsV5.FilterMain();
+            this.searchControl = new ControlsV5.SearchControl();
             this.SuspendLayout();
             // 
             // panel1

@@ -1,0 +1,7 @@
+namespace Eleven.Common
+{
+    public static class Strings
+    {
+        public const string Phone = "Phone";
+    }
+}
