@@ -75,10 +75,10 @@ namespace ControlsV5
         public DateFilterControl()
         {
             this.InitializeComponent();
-            endDatePicker.MaxDate = DateTime.MaxValue;
-            endDatePicker.MinDate = DateTime.MinValue;
-            startDatePicker.MaxDate = DateTime.MaxValue;
-            startDatePicker.MinDate = DateTime.MinValue;
+            endDatePicker.MaxDate = DateTimePicker.MaximumDateTime;
+            endDatePicker.MinDate = DateTimePicker.MinimumDateTime;
+            startDatePicker.MaxDate = DateTimePicker.MaximumDateTime;
+            startDatePicker.MinDate = DateTimePicker.MinimumDateTime;
         }
 
         /// <summary>

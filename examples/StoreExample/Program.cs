@@ -18,12 +18,18 @@ namespace StoreExample
             var dal = new KinveyFileDal(store);
 
             string conversationId = "call" + DateTime.Now.Ticks;
-            dal.CreateConversation(owner, conversationId, CallType.Outbound, new LanguageClass { Key = "en-US", DisplayName = "English" });
+            dal.CreateConversation(owner, conversationId, CallType.Cyvotra, new LanguageClass { Key = "en-US", DisplayName = "English" });
             dal.AddUserToConversation(owner, conversationId, "bob");
             dal.AddAudioChannelWav(conversationId, owner, args[1], true);
             dal.AddAudioChannelWav(conversationId, owner, args[2], false);
             dal.AddTranscript(conversationId, owner, new Transcript { internalId = "1", time = DateTime.Now, transcript = "hello bob", username = owner });
             dal.AddTranscript(conversationId, owner, new Transcript { internalId = "2", time = DateTime.Now.AddSeconds(2), transcript = "hello alice", username = "bob" });
+
+            // The call is over and recognized: the list shows it as a completed call.
+            UserConversationV5 recorded = dal.GetConversation(conversationId, owner);
+            recorded.CallState = CallState.Completed;
+            recorded.EndTime = recorded.StartTime.AddSeconds(4);
+            dal.UpdateUserConversation(recorded);
 
             foreach (UserConversationV5 conversation in dal.GetAllConversations(owner))
             {
