@@ -49,6 +49,8 @@ namespace ControlsExample
                 bool saved = dal.SaveBothChannels(id, owner, output, audioMode == AudioExport.Wav, audioMode == AudioExport.Audio);
                 Console.WriteLine("export " + id + ": audio " + audioMode + (saved ? " saved to " + output : " not saved") + ", text " + textMode);
             };
+            Conversations.OnConversationControlCancelRecognitionClicked += (sender, e) =>
+                Console.WriteLine("cancel recognition " + ((ConversationBase)sender).GetData().Id);
             Conversations.InitializeConversations(dal.GetAllConversations(owner)
                 .Where(c => c.CallState == CallState.Completed || c.CallState == CallState.RecognitionInProcess).ToList());
             Conversations.StartUpdatingRecognitionInProcess();
