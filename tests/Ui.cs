@@ -13,10 +13,10 @@ namespace Tests
     /// </summary>
     public static class Ui
     {
-        public static Form Show(Control control, int width = 340, int height = 600)
+        public static Form Show(Control control, int width = 340, int height = 600, DockStyle dock = DockStyle.Fill)
         {
             var form = new Form { Width = width, Height = height };
-            control.Dock = DockStyle.Fill;
+            control.Dock = dock;
             form.Controls.Add(control);
             form.Show();
             Application.DoEvents();
