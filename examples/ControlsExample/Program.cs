@@ -1,9 +1,11 @@
 // Example form of the ControlsV5 controls over a local call store (the StoreExample makes one):
-// the conversation list with its filters, search and buttons. Deleting removes the call from the
+// the conversation list with its filters, search and buttons, and the selected call's transcripts
+// beside it (the search box also highlights matches there). Deleting removes the call from the
 // store; exporting saves its audio through KinveyFileDal.SaveBothChannels next to the store and
 // reports the text mode (there is no text exporter here). What the form does is printed.
 // Usage: ControlsExample.exe <store folder> [owner, default alice]
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -19,22 +21,31 @@ namespace ControlsExample
         public readonly ConversationsContainer Conversations = new ConversationsContainer { Dock = DockStyle.Fill };
         public readonly FiltersPanel Filters = new FiltersPanel { Dock = DockStyle.Top };
         public readonly FrontButtons Buttons = new FrontButtons { Dock = DockStyle.Top };
+        public readonly TranscriptContainer Transcripts = new TranscriptContainer { Dock = DockStyle.Fill };
 
         public ExampleForm(string store, string owner)
         {
             string folder = Path.GetFullPath(store) + Path.DirectorySeparatorChar;
             var dal = new KinveyFileDal(folder);
             Text = "Calls of " + owner;
-            Width = 330;
+            Width = 930;
             Height = 800;
-            Controls.Add(Conversations);
-            Controls.Add(Filters);
-            Controls.Add(Buttons);
+            var left = new Panel { Dock = DockStyle.Left, Width = 330 };
+            left.Controls.Add(Conversations);
+            left.Controls.Add(Filters);
+            left.Controls.Add(Buttons);
+            Controls.Add(Transcripts);
+            Controls.Add(left);
 
             Conversations.GetConversationTranscriptsFunc = id => dal.GetTranscripts(id, owner);
             Conversations.GetCallLengthFunc = c => (c.EndTime - c.StartTime).ToString(@"m\:ss");
             Conversations.IsDateFilterEnabled = () => Filters.FilterMain.checkBoxDate.Checked;
-            Conversations.OnConversationSelect += () => Console.WriteLine("selected " + Conversations.SelectedConversationId);
+            Conversations.OnConversationSelect += () =>
+            {
+                Console.WriteLine("selected " + Conversations.SelectedConversationId);
+                Transcripts.ShowTranscripts(dal.GetTranscripts(Conversations.SelectedConversationId, owner), owner);
+                Transcripts.SearchForText(Filters.searchControl.SearchText, Color.Yellow);
+            };
             Conversations.OnDeleteAction = control =>
             {
                 string id = control.GetData().Id;
@@ -55,7 +66,11 @@ namespace ControlsExample
                 .Where(c => c.CallState == CallState.Completed || c.CallState == CallState.RecognitionInProcess).ToList());
             Conversations.StartUpdatingRecognitionInProcess();
 
-            Filters.searchControl.SearchChanged += (sender, e) => Conversations.FilterByTranscriptsText(Filters.searchControl.SearchText);
+            Filters.searchControl.SearchChanged += (sender, e) =>
+            {
+                Conversations.FilterByTranscriptsText(Filters.searchControl.SearchText);
+                Transcripts.SearchForText(Filters.searchControl.SearchText, Color.Yellow);
+            };
             Filters.DateFilterControl.DateFilterChanged += (sender, e) =>
                 Conversations.FilterByDate(Filters.DateFilterControl.StartDate, Filters.DateFilterControl.EndDate);
             Filters.contactFilter.ContactFilterChanged += (sender, e) => Conversations.FilterByContactName(Filters.contactFilter.ContactName);
