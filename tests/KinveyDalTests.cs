@@ -7,11 +7,9 @@ using Xunit;
 
 namespace Tests
 {
-    public sealed class KinveyFixture : IDisposable
+    public sealed class KinveyFixture : StubProcess
     {
-        public readonly StubProcess Stub = new StubProcess("KinveyStub", 8090);
-
-        public void Dispose() => Stub.Dispose();
+        public KinveyFixture() : base("KinveyStub", 8090) { }
     }
 
     public class KinveyDalTests : IClassFixture<KinveyFixture>

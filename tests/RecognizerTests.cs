@@ -7,11 +7,9 @@ using Recognizer = NuanceRecognizer.NuanceRecognizer;
 
 namespace Tests
 {
-    public sealed class NuanceFixture : IDisposable
+    public sealed class NuanceFixture : StubProcess
     {
-        public readonly StubProcess Stub = new StubProcess("NuanceStub", 8092);
-
-        public void Dispose() => Stub.Dispose();
+        public NuanceFixture() : base("NuanceStub", 8092) { }
     }
 
     public class RecognizerTests : IClassFixture<NuanceFixture>
@@ -46,10 +44,10 @@ namespace Tests
             Assert.Equal(RecognitionStatus.Ok, results.Status);
             Assert.NotEmpty(results.Text);
             Assert.Equal(39, Recognizer.GetHashString("bob").Length);
-            fixture.Stub.WaitFor(l => l == "dictation " + Recognizer.GetHashString("bob") + " en-US");
+            fixture.WaitFor(l => l == "dictation " + Recognizer.GetHashString("bob") + " en-US");
 
             Assert.Equal(RecognitionStatus.Ok, Recognizer.Recognize(Wav("good morning"), English).Status);
-            fixture.Stub.WaitFor(l => l == "dictation " + Recognizer.GetHashString("anonymous") + " en-US");
+            fixture.WaitFor(l => l == "dictation " + Recognizer.GetHashString("anonymous") + " en-US");
         }
 
         [Fact]

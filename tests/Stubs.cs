@@ -9,7 +9,7 @@ namespace Tests
     /// <summary>
     /// Starts a stand-in of stubs/ on 127.0.0.1 and collects what it prints.
     /// </summary>
-    public sealed class StubProcess : IDisposable
+    public class StubProcess : IDisposable
     {
         public static readonly string Root = FindRoot();
         private readonly Process process;
