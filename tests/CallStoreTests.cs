@@ -124,6 +124,8 @@ namespace Tests
             Assert.True(dal.SaveBothChannels("both", Owner, export, true, true));
             Assert.InRange(WavLength(export + ".wav").TotalSeconds, 2.9, 3.3);
             Assert.InRange(AudioConverter.Mp3ToWav(new MemoryStream(File.ReadAllBytes(export + ".mp3"))).Length, 2.9 * 32000, 3.4 * 32000);
+            Assert.True(dal.SaveBothChannels("both", Owner, export, true, true));
+            Assert.Empty(Directory.GetFiles(Environment.CurrentDirectory, "temp*"));
             File.Delete(export + ".wav");
             File.Delete(export + ".mp3");
 

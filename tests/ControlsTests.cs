@@ -3,9 +3,12 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using ControlsV5;
 using ControlsV5.Filters;
+using Eleven;
+using Eleven.Common;
 using Xunit;
 
 namespace Tests
@@ -105,21 +108,27 @@ namespace Tests
             using (var icon = new Bitmap(5, 7))
                 icon.Save(Path.Combine(folder, "bob.png"), ImageFormat.Png);
 
-            using (new StubProcess("IconStub", 8093, folder))
-            using (var getter = new CyvotraIconGetter())
-            using (var form = Ui.Show(new Panel(), 100, 100))
+            // Requests left in the shared queue by earlier tests' rows are dropped.
+            object queue = typeof(CyvotraIconGetter).GetField("_userIconsQueue", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            queue.GetType().GetMethod("Clear").Invoke(queue, null);
+            var container = new ConversationsContainer { GetProgressFunc = id => new ProgressReport(id, 1, 4) };
+            UserConversationV5 phone = Ui.Call("phone", CallState.Completed, DateTime.Now, "alice", "5550100");
+            phone.CallType = CallType.Telephony.ToString();
+            using (var icons = new StubProcess("IconStub", 8093, folder))
+            using (Ui.Show(container))
             {
-                var bob = new Panel();
-                var nobody = new Panel();
-                getter.SetUserIcon("bob", bob);
-                getter.SetUserIcon("nobody", nobody);
-                Assert.True(Ui.PumpUntil(() => bob.BackgroundImage != null && nobody.BackgroundImage != null));
-                Assert.Equal(new Size(5, 7), bob.BackgroundImage.Size);
-                Assert.Equal(new Size(32, 32), nobody.BackgroundImage.Size);
-
-                var again = new Panel();
-                getter.SetUserIcon("bob", again);
-                Assert.Same(bob.BackgroundImage, again.BackgroundImage);
+                container.InitializeConversations(new[]
+                {
+                    phone,
+                    Ui.Call("bob", CallState.Completed, DateTime.Now.AddMinutes(-1), "alice", "bob"),
+                    Ui.Call("busy", CallState.RecognitionInProcess, DateTime.Now.AddMinutes(-2), "alice", "bob"),
+                    Ui.Call("nobody", CallState.Completed, DateTime.Now.AddMinutes(-3), "alice", "nobody")
+                });
+                Func<string, Image> icon = id => ConversationsContainerTests.Row(container, id).pnlUserPix.BackgroundImage;
+                Image unset = icon("nobody");
+                Assert.True(Ui.PumpUntil(() => icon("bob").Size == new Size(5, 7) && icon("busy").Size == new Size(5, 7) && icon("nobody") != unset, 10000));
+                Assert.Equal(new Size(32, 32), icon("nobody").Size);
+                Assert.DoesNotContain("icon 5550100.png", icons.WaitFor(line => line.StartsWith("icon ")));
             }
         }
     }

@@ -18,7 +18,7 @@ namespace Tests
             return Ui.Get<BufferedScrollableControlConversations<ConversationWithTranscriptsFilter>>(container, "_bufferedConversations");
         }
 
-        private static ConversationBase Row(ConversationsContainer container, string id)
+        internal static ConversationBase Row(ConversationsContainer container, string id)
         {
             return List(container).TControlsCollection.Single(row => row.GetData().Id == id);
         }

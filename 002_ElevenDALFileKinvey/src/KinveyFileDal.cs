@@ -260,7 +260,7 @@ namespace Eleven.DAL.FileKinvey
 					if(exportMp3)
 						AudioConverter.WavToMp3File(tempFileName, output + ".mp3", 320);
 					if(exportWav)
-						File.Copy(tempFileName, output + ".wav");
+						File.Copy(tempFileName, output + ".wav", true);
 					File.Delete(tempFileName);
 				}
 				return true;

@@ -400,7 +400,7 @@ namespace ControlsV5
             }
 
             ConversationBase conversationControl;
-            var isVideo = userConversationWithTranscripts.CallType == CallType.Video.ToString();
+            var isVideo = userConversationWithTranscripts.CallType == CallType.Cyvotra.ToString();
 
             switch (userConversationWithTranscripts.CallState)
             {
@@ -421,7 +421,7 @@ namespace ControlsV5
                     var recognitionInProcessControl = new RecognitionInProcess(isVideo);
                     recognitionInProcessControl.OnRecognitionCompleted += RecognitionInProcessControl_OnRecognitionCompleted;
                     recognitionInProcessControl.OnCancelRecognitionClicked += OnConversationControlCancelRecognitionClicked;
-                    if (userConversationWithTranscripts.CallType == CallType.Video.ToString())
+                    if (userConversationWithTranscripts.CallType == CallType.Cyvotra.ToString())
                     {
                         recognitionInProcessControl.OnConversationSet += GetUserPix;
                     }
