@@ -156,14 +156,14 @@ namespace Tests
                 Assert.Equal(18, list.TControlsCollection.Count);
 
                 list.ScrollToPixelOffset(list.ScrollbarMaximumValue);
-                Ui.Pump(600);
+                Assert.True(Ui.PumpUntil(() => Ui.Get<Panel>(list, "ScrollingPanel").Top > 0));
                 var rows = list.TControlsCollection;
                 Assert.Equal("call24", rows.Last().GetData().Id);
                 Assert.Equal(Enumerable.Range(7, 18).Select(i => "call" + i), rows.Select(r => r.GetData().Id));
                 Assert.Equal(Enumerable.Range(0, 18).Select(i => i * rows[0].Height), rows.Select(r => r.Top));
 
                 list.ScrollToPixelOffset(0);
-                Ui.Pump(600);
+                Assert.True(Ui.PumpUntil(() => Ui.Get<Panel>(list, "ScrollingPanel").Top > 0));
                 Assert.Equal(Enumerable.Range(0, 18).Select(i => "call" + i), list.TControlsCollection.Select(r => r.GetData().Id));
 
                 container.FilterByContactName("user1");

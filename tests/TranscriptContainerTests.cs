@@ -42,7 +42,7 @@ namespace Tests
 
                 view.SearchForText("pizza", Color.Yellow);
                 Assert.True(rows.ScrollbarCurrentValue > 0);
-                Ui.Pump(600);
+                Assert.True(Ui.PumpUntil(() => Ui.Get<Panel>(rows, "ScrollingPanel").Top > 0));
                 TranscriptControl match = view.TranscriptControls.Single(c => c.GetData().internalId == "t30");
                 var text = Ui.Get<RichTextBox>(match, "textBox");
                 text.Select(19, 5);
@@ -101,8 +101,8 @@ namespace Tests
                 view.ScrollTo(1.5);
                 Assert.Empty(reported);
                 view.ScrollTo(0.5);
-                Ui.Pump(600);
                 var rows = Rows(view);
+                Assert.True(Ui.PumpUntil(() => Ui.Get<Panel>(rows, "ScrollingPanel").Top > 0));
                 Assert.Equal(rows.ScrollbarMaximumValue / 2, rows.ScrollbarCurrentValue, 1.0);
                 double full = rows.ScrollbarMaximumValue + rows.Height;
                 Assert.Equal(rows.ScrollbarCurrentValue / full, reported.Last()[0], 3);

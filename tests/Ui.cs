@@ -39,11 +39,6 @@ namespace Tests
             return true;
         }
 
-        public static void Pump(int milliseconds)
-        {
-            PumpUntil(() => false, milliseconds);
-        }
-
         public static T Get<T>(object owner, string field)
         {
             for (Type type = owner.GetType(); type != null; type = type.BaseType)
