@@ -16,7 +16,7 @@ namespace Tests
     {
         private const string Owner = "alice";
         private static readonly LanguageClass English = new LanguageClass { Key = "en-US" };
-        private readonly string store = Path.Combine(Path.GetTempPath(), "store" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+        private readonly string store = Path.Combine(Path.GetTempPath(), "store." + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
 
         private static string Tone(double seconds, float frequency)
         {
@@ -129,6 +129,14 @@ namespace Tests
             File.Delete(export + ".wav");
             File.Delete(export + ".mp3");
 
+            var written = new MemoryStream(new byte[] { 1, 2, 3 });
+            written.Position = 3;
+            using (var file = new EncryptedFile2(store + "v2", Owner, DateTime.UtcNow, CallType.Outbound, new UserConversationV5()))
+            {
+                file.AddAudioChannel(written, true);
+                Assert.Equal(new byte[] { 1, 2, 3 }, file.GetOutboundChannelStream().ToArray().Take(3));
+            }
+
             dal.CreateConversation(Owner, "one", CallType.Outbound, English);
             Assert.False(dal.SaveChannelWav("one", Owner, store + "none.wav", false));
             Assert.False(dal.SaveBothChannels("one", Owner, store + "none", true, true));
@@ -156,7 +164,17 @@ namespace Tests
                 Assert.Equal(CallType.Cyvotra, file.Header.CallType);
                 Assert.Equal(new[] { "bob" }, file.GetParticipants());
                 Assert.Equal(File.ReadAllBytes(outbound), file.GetOutboundChannelStream().ToArray().Take((int)new FileInfo(outbound).Length));
+                var written = new MemoryStream();
+                written.Write(new byte[] { 1, 2, 3 }, 0, 3);
+                file.AddAudioChannel(written, false);
+                Assert.Equal(new byte[] { 1, 2, 3 }, file.GetInboundChannelStream().ToArray().Take(3));
+                file.UpdateUserConversation(new UserConversationV5 { ConversationId = "v1" });
+                file.SetMessages(new[] { message });
+                Assert.Equal("v1", file.Header.UserConversationV5.ConversationId);
             }
+            using (new EncryptedFile(store + "app", Owner, DateTime.UtcNow, CallType.Cyvotra)) { }
+            using (var file = new EncryptedFile(store + "app", Owner))
+                Assert.Equal(CallType.Cyvotra, file.Header.CallType);
             using (var file = new EncryptedFile(store + "v1", "mallory"))
                 Assert.False(file.CanRead());
             Assert.Equal("hello", new KinveyFileDal(store).GetTranscripts("v1", Owner).Single().transcript);

@@ -186,10 +186,13 @@ namespace Tests
             string source = Path.GetTempFileName();
             byte[] data = Enumerable.Range(0, 5000).Select(i => (byte)(i * 7)).ToArray();
             File.WriteAllBytes(source, data);
-            dal.SaveFileToServer(source, DateTime.Now, "call" + name);
-            string target = Path.GetTempFileName();
-            dal.GetFileFromServer("call" + name, target);
-            Assert.Equal(data, File.ReadAllBytes(target));
+            for (int i = 0; i < 3; i++)
+            {
+                dal.SaveFileToServer(source, DateTime.Now, "call" + i + name);
+                string target = Path.GetTempFileName();
+                dal.GetFileFromServer("call" + i + name, target);
+                Assert.Equal(data, File.ReadAllBytes(target));
+            }
         }
     }
 }

@@ -240,7 +240,7 @@ namespace Eleven.DAL.Kinvey
             };
 
             var resource = "/user/" + AppKey + "/login";
-            request.Resource = System.Net.WebUtility.UrlEncode(resource);
+            request.Resource = resource;
 
             var user = new Common.UserClass { username = username, password = password };
 
@@ -649,8 +649,6 @@ namespace Eleven.DAL.Kinvey
             try
             {
                 var response = ExecuteRequest(kinveyClient, request);
-                // restore the delta so we can use the transcript in the future
-                transcriptResponse.time = transcriptResponse.time.Add(TimeDelta);
                 if (response.StatusCode != System.Net.HttpStatusCode.OK)
                     throw new System.Exception("Request error: " + response.StatusCode);
             }
@@ -658,6 +656,11 @@ namespace Eleven.DAL.Kinvey
             {
                 System.Diagnostics.Trace.WriteLine("Update transcript on kinvey error: " + ex.Message);
                 throw;
+            }
+            finally
+            {
+                // restore the delta so we can use the transcript in the future
+                transcriptResponse.time = transcriptResponse.time.Add(TimeDelta);
             }
         }
 
@@ -996,6 +999,8 @@ namespace Eleven.DAL.Kinvey
                     requestStream.Write(buffer, 0, buffer.Length);
                 }
             }
+            // Completes the upload; a refused upload throws here, before the call record is saved.
+            webRequest.GetResponse().Close();
 
             System.Diagnostics.Trace.WriteLine("Sent the file");
 

@@ -257,11 +257,17 @@ namespace Eleven.DAL.FileKinvey
 					// the file lands in the current working directory.
 					string tempFileName = "temp" + DateTime.Now.Ticks % 1000000L;
 					WaveFileWriter.CreateWaveFile16(tempFileName, mixer);
-					if(exportMp3)
-						AudioConverter.WavToMp3File(tempFileName, output + ".mp3", 320);
-					if(exportWav)
-						File.Copy(tempFileName, output + ".wav", true);
-					File.Delete(tempFileName);
+					try
+					{
+						if(exportMp3)
+							AudioConverter.WavToMp3File(tempFileName, output + ".mp3", 320);
+						if(exportWav)
+							File.Copy(tempFileName, output + ".wav", true);
+					}
+					finally
+					{
+						File.Delete(tempFileName);
+					}
 				}
 				return true;
 			}
@@ -486,9 +492,8 @@ namespace Eleven.DAL.FileKinvey
 			// The cached file holds its file open, so it is closed first to let it be listed too.
 			CloseCurrentFile();
 			string[] files = Directory.GetFiles(BaseOutputDir);
-			// Only paths with no '.' anywhere, including in the directory part, are treated as
-			// conversation files.
-			files = files.Where(s => !s.Contains('.')).ToArray();
+			// Only file names with no '.' are treated as conversation files.
+			files = files.Where(s => !Path.GetFileName(s).Contains('.')).ToArray();
 			var res = new List<UserConversationV5>();
 			foreach(var file in files)
 			{

@@ -31,6 +31,7 @@ namespace Encryption
             {
                 throw new Exception("File already exists, use another constructor");
             }
+            if (GetBytes(ownerName).Length > BufferInSize) throw new Exception("Owner name too long");
             File = new FileStream(fileName, FileMode.Create);
             OwnerId = MetaData.WrapMeta(ownerName);
             WriteFileHeader(new FileHeader
@@ -245,6 +246,7 @@ namespace Encryption
 
 
             File.Position = isOutboundChannel ? GetOutboundChannelPosition() : GetInboundChannelPosition();
+            sourceStream.Position = 0;
             var block = new byte[BufferOutSize];
             int readed;
             while ((readed = sourceStream.Read(block, 0, BufferOutSize)) == BufferOutSize)
@@ -412,7 +414,7 @@ namespace Encryption
                 FileVersion = (int)ReadLong()
             };
             var callTypeString = ReadString();
-            result.CallType = callTypeString == "cyvotra" ? CallType.Cyvotra : CallType.Binale;
+            result.CallType = string.Equals(callTypeString, "cyvotra", StringComparison.OrdinalIgnoreCase) ? CallType.Cyvotra : CallType.Binale;
             result.StartTime = ReadTime();
             result.EndTime = ReadTime();
             result.OutboundChannelLength = ReadLong();
@@ -436,7 +438,8 @@ namespace Encryption
                 OutboundChannelLength = Header.OutboundChannelLength,
                 OwnerName = ((FileHeader)Header).OwnerName,
                 InboundChannelLength = Header.InboundChannelLength,
-                TextLength = Header.TextLength
+                TextLength = Header.TextLength,
+                UserConversationV5 = Header.UserConversationV5
             };
         }
 

@@ -19,6 +19,7 @@ namespace Encryption
       // This constructor only creates new files. Opening an existing one goes through the
       // two-argument constructor.
       if (System.IO.File.Exists(fileName)) throw new Exception("File already exists, use another constructor");
+      if (GetBytes(ownerName).Length > SmallBufferSize) throw new Exception("Owner name too long");
 
       File = new FileStream(fileName, FileMode.Create);
 
@@ -231,6 +232,7 @@ namespace Encryption
       WriteFileHeader(fileHeader);
 
       File.Position = isOutboundChannel ? GetOutboundChannelPosition() : GetInboundChannelPosition();
+      sourceStream.Position = 0;
       var buffer = new byte[BufferOutSize];
       int read;
       while ((read = sourceStream.Read(buffer, 0, BufferOutSize)) == BufferOutSize)

@@ -51,9 +51,9 @@ namespace KinveyStub
         static void Handle(HttpListenerContext context)
         {
             HttpListenerRequest request = context.Request;
-            // Login sends its resource URL-encoded; the decoded path is the same resource.
-            string path = Uri.UnescapeDataString(request.Url.AbsolutePath);
-            string[] parts = path.Trim('/').Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+            // Segments are split before they are decoded, so an encoded '/' does not separate them.
+            string path = request.RawUrl.Split('?')[0];
+            string[] parts = path.Trim('/').Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).Select(Uri.UnescapeDataString).ToArray();
             string method = request.HttpMethod;
             MemoryStream raw = new MemoryStream();
             request.InputStream.CopyTo(raw);
