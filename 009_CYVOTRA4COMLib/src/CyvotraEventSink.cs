@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
@@ -2941,7 +2942,8 @@ internal sealed partial class CyvotraEventSink : CYVOTRA4COMLib._ICyvotraEvents_
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Dispose()
     {
-        this.Finalize();
+        // C# does not allow calling Finalize directly, so it is called through reflection.
+        this.GetType().GetMethod("Finalize", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, null);
         // Called after the cleanup, so the finalizer is only suppressed once the cleanup has
         // actually run without throwing.
         GC.SuppressFinalize(this);

@@ -25,8 +25,8 @@ namespace DualAudioPlayer
         }
         public void LoadFiles(string c, string o)
         {
-            // Playback is halted before the slots are replaced.
-            Stop();
+            // The previous pair is halted and released before the slots are replaced.
+            Close();
             length = new TimeSpan(0);
 
             for (int index = 0; index < 2; index++)
@@ -59,7 +59,7 @@ namespace DualAudioPlayer
         }
         public void LoadStreams(MemoryStream c, MemoryStream o)
         {
-            Stop();
+            Close();
             length = new TimeSpan(0);
 
             for (int index = 0; index < 2; index++)
@@ -181,9 +181,9 @@ namespace DualAudioPlayer
                 return;
             }
 
-            // Reading only the first loaded track is enough because seeks and rewinds move both
-            // together.
-            Mp3FileReader t = readers.FirstOrDefault(c => c != null);
+            // Seeks and rewinds move both tracks together; the one further on is read, so the
+            // position keeps going after the shorter track has ended.
+            Mp3FileReader t = readers.Where(c => c != null).OrderByDescending(c => c.CurrentTime).FirstOrDefault();
             if (t == null)
             {
                 return;

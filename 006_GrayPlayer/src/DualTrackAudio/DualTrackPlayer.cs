@@ -96,8 +96,8 @@ namespace DualTrackAudio
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void LoadFiles(string c, string o)
 		{
-			// Pauses and rewinds the outgoing outputs before their slots are replaced.
-			StopAll();
+			// Halts and releases the outgoing readers and outputs before their slots are replaced.
+			ReleaseResources();
 			// Reset so the maximum below covers only the newly loaded tracks.
 			SetDuration(new TimeSpan(0L));
 			for (int t = 0; t < 2; t++)
@@ -134,7 +134,7 @@ namespace DualTrackAudio
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void LoadFiles(MemoryStream c, MemoryStream o)
 		{
-			StopAll();
+			ReleaseResources();
 			SetDuration(new TimeSpan(0L));
 			for (int t = 0; t < 2; t++)
 			{
@@ -274,9 +274,9 @@ namespace DualTrackAudio
 				{
 					readerFilterPosition = ((Mp3FileReader c) => c != null);
 				}
-				// Position comes from the first loaded reader. Track 1 is read only when slot 0 is
-				// empty, so both tracks are taken to stay in step.
-				Mp3FileReader mp3FileReader = enumerable.FirstOrDefault(readerFilterPosition);
+				// Position comes from the loaded reader that is further on, so it keeps going after
+				// the shorter track has ended.
+				Mp3FileReader mp3FileReader = enumerable.Where(readerFilterPosition).OrderByDescending(r => r.CurrentTime).FirstOrDefault();
 				bool flag3 = mp3FileReader != null;
 				if (flag3)
 				{
