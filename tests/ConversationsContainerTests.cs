@@ -177,6 +177,63 @@ namespace Tests
         }
 
         [Fact]
+        public void RemovalsKeepALongListInStep()
+        {
+            var container = new ConversationsContainer();
+            using (Form form = Ui.Show(container))
+            {
+                container.InitializeConversations(Enumerable.Range(0, 30).Select(i => Ui.Call("call" + i, CallState.Completed, Now.AddMinutes(-i), "alice", "user" + i)).ToList());
+                var list = List(container);
+                var content = Ui.Get<Panel>(list, "panelContent");
+                int height = list.TControlsCollection[0].Height;
+                Func<string> shownOnTop = () => list.TControlsCollection.Single(r => r.Top + content.Top <= 0 && r.Top + content.Top + r.Height > 0).GetData().Id;
+                Func<string> onTop = () => list.TDataCollection[list.ScrollbarCurrentValue / height].Id;
+                Action<int> scrollBy = pixels =>
+                {
+                    for (int i = 0; i < Math.Abs(pixels) / 20; i++)
+                        list.ScrollToPixelOffset(list.ScrollbarCurrentValue + Math.Sign(pixels) * 20);
+                };
+
+                container.FilterByContactName("user1");
+                // The list's end then lies 10 px into a row, so the first 20 px step up from it crosses a row.
+                form.Height += height - (list.Height + 10) % height;
+                Assert.True(Ui.PumpUntil(() => list.ScrollbarMaximumValue == 11 * height - list.Height));
+                container.RemoveConversation("call5");
+                container.FilterByContactName("");
+                Assert.Equal(29, list.TDataCollection.Count);
+                Assert.DoesNotContain(list.TDataCollection, c => c.Id == "call5");
+
+                scrollBy(10 * height);
+                container.RemoveConversation(onTop());
+                Assert.Equal(onTop(), shownOnTop());
+                container.RemoveConversation("call0");
+                scrollBy(8 * height);
+                Assert.Equal(onTop(), shownOnTop());
+
+                list.ScrollToPixelOffset(list.ScrollbarMaximumValue);
+                container.RemoveConversation("call29");
+                scrollBy(-8 * height);
+                Assert.Equal(onTop(), shownOnTop());
+
+                foreach (string id in list.TDataCollection.Skip(17).Select(c => c.Id).ToList())
+                    container.RemoveConversation(id);
+                Assert.Equal(17, list.TControlsCollection.Count);
+            }
+
+            var tall = new ConversationsContainer();
+            using (Ui.Show(tall, 340, 1600))
+            {
+                tall.InitializeConversations(Enumerable.Range(0, 18).Select(i => Ui.Call("call" + i, CallState.Completed, Now.AddMinutes(-i), "alice", "user" + i)).ToList());
+                var list = List(tall);
+                Assert.Equal(0, list.ScrollbarMaximumValue);
+                list.ScrollToPixelOffset(20);
+                typeof(Control).GetMethod("OnMouseWheel", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.None, 0, 0, 0, -120) });
+                tall.AddConversation(Ui.Call("new", CallState.Completed, Now, "alice", "bob"));
+                Assert.Equal("new", list.TControlsCollection[0].GetData().Id);
+            }
+        }
+
+        [Fact]
         public void DeleteExportAndCancelButtonsReachTheHost()
         {
             var container = new ConversationsContainer();

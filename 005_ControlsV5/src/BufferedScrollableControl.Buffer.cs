@@ -50,7 +50,7 @@ namespace ControlsV5
                 }
                 panelContent.Width = Width - vScrollBar.Width;
                 InitializeBufferControls();
-                ScrollbarMaximumValue = TControlsHeightsList.Sum() - Height;
+                ScrollbarMaximumValue = Math.Max(0, TControlsHeightsList.Sum() - Height);
                 vScrollBar.Minimum = 0;
                 vScrollBar.Maximum = ScrollbarMaximumValue + vScrollBar.LargeChange - 1;
                 vScrollBar.Value = 0;

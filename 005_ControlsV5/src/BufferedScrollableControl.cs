@@ -114,8 +114,8 @@ namespace ControlsV5
             {
                 panelContent.Width = Width - vScrollBar.Width;
 
-                // This is negative when all rows fit within the control's height.
-                ScrollbarMaximumValue = TControlsHeightsList.Sum() - Height;
+                // This is zero when all rows fit within the control's height.
+                ScrollbarMaximumValue = Math.Max(0, TControlsHeightsList.Sum() - Height);
                 // The value is clamped before Maximum changes. The current value never exceeds the
                 // old Maximum, so the assignment stays in range.
                 vScrollBar.Value = Math.Min(ScrollbarCurrentValue, ScrollbarMaximumValue);

@@ -188,53 +188,50 @@ namespace ControlsV5
         public void RemoveTData(string tDataId)
         {
             int i = this.TDataList.FindIndex(tData => tData.Id == tDataId);
-            if (i == -1)
+            // An entry hidden by the filter is only in the unfiltered pair.
+            if (i != -1)
             {
-                return;
-            }
+                // The data and the heights are removed at the same index, so the two lists stay
+                // aligned.
+                this.TDataList.RemoveAt(i);
 
-            int beforeCurrentPosition = this.GetCurrentPosition(ScrollbarCurrentValue);
+                if (this.BufferedScrollEnabled)
+                {
+                    this.TControlsHeightsList.RemoveAt(i);
 
-            // This is the position of the item being removed, measured at its first pixel. With
-            // heights 100, 80 and 90 and i = 2, the offset is 181.
-            int afterCurrentPosition = this.GetCurrentPosition(this.TControlsHeightsList.Take(i).Sum() + 1);
+                    // Buffered mode always fills exactly 18 controls, so fewer entries switch it off.
+                    if (this.TDataList.Count < 18)
+                    {
+                        this.DisableBufferedScroll();
+                    }
+                    else
+                    {
+                        // RefreshSize can change the scrollbar value. The handler is detached so
+                        // that this change is not handled as a user scroll. PreviousScrollbarValue
+                        // is then synced, so the next real scroll is measured from the new value.
+                        this.vScrollBar.ValueChanged -= this.VScrollBarValueChanged;
+                        this.RefreshSize(this, EventArgs.Empty);
+                        this.PreviousScrollbarValue = this.ScrollbarCurrentValue;
+                        this.LastPosition = this.GetCurrentPosition(this.ScrollbarCurrentValue);
+                        this.vScrollBar.ValueChanged += this.VScrollBarValueChanged;
 
-            if (afterCurrentPosition < beforeCurrentPosition)
-            {
-                throw new ArgumentException(
-                    string.Format(
-                        "After remove currentPosition cannot be less then beforeCurrentPosition. currentPosition: {0}, afterCurrentPosition: {1}",
-                        beforeCurrentPosition, afterCurrentPosition),
-                    "afterCurrentPosition");
-            }
+                        this.FillTControlsCollection();
+                    }
+                }
+                else
+                {
+                    this.TControlsHeightsList.RemoveAt(i);
+                    ConversationBase conversation = ScrollContentPanel.Controls.Cast<ConversationBase>().FirstOrDefault(control => control.GetData().Id == tDataId);
+                    ScrollContentPanel.Controls.Remove(conversation);
+                    if (conversation != null)
+                    {
+                        conversation.Dispose();
+                    }
 
-            // The data and the heights are removed at the same index, so the two lists stay
-            // aligned.
-            this.TDataList.RemoveAt(i);
+                    this.RefreshSize(this, EventArgs.Empty);
 
-            if (this.BufferedScrollEnabled)
-            {
-                this.TControlsHeightsList.RemoveAt(i);
-
-                // RefreshSize can change the scrollbar value. The handler is detached so that this
-                // change is not handled as a user scroll. PreviousScrollbarValue is then synced,
-                // so the next real scroll is measured from the new value.
-                this.vScrollBar.ValueChanged -= this.VScrollBarValueChanged;
-                this.RefreshSize(this, EventArgs.Empty);
-                this.PreviousScrollbarValue = this.ScrollbarCurrentValue;
-                this.vScrollBar.ValueChanged += this.VScrollBarValueChanged;
-
-                this.FillTControlsCollection();
-            }
-            else
-            {
-                this.TControlsHeightsList.RemoveAt(i);
-                ConversationBase conversation = ScrollContentPanel.Controls.Cast<ConversationBase>().FirstOrDefault(control => control.GetData().Id == tDataId);
-                ScrollContentPanel.Controls.Remove(conversation);
-
-                this.RefreshSize(this, EventArgs.Empty);
-
-                this.UpdateTControlsHeight();
+                    this.UpdateTControlsHeight();
+                }
             }
 
             #region Unfiltered
@@ -438,6 +435,7 @@ namespace ControlsV5
             this.ScrollContentPanel.Height = 0;
 
             int heightSum = 0;
+            this.TControlsHeightsList.Clear();
             foreach (
                 ConversationBase conversation in this.TDataList.Select(this.GetControlFromData))
             {
@@ -489,7 +487,7 @@ namespace ControlsV5
 
             this.InitializeBufferControls();
 
-            ScrollbarMaximumValue = this.TControlsHeightsList.Sum() - this.Height;
+            ScrollbarMaximumValue = Math.Max(0, this.TControlsHeightsList.Sum() - this.Height);
             this.vScrollBar.Minimum = 0;
             // A WinForms scrollbar lets the user reach only Maximum - LargeChange + 1. Adding
             // LargeChange - 1 makes ScrollbarMaximumValue reachable. For example, 1000 with
@@ -535,9 +533,9 @@ namespace ControlsV5
             }
             else
             {
-                // The window starts six entries above the current one, so the controls are already
-                // filled for a short scroll upward.
-                startPosition = currentPosition - 6;
+                // The window starts five entries above the current one, as RefreshTBuffer shifts
+                // it, so the controls are already filled for a short scroll upward.
+                startPosition = currentPosition - 5;
             }
 
             // If too many tail, take head.
@@ -549,7 +547,8 @@ namespace ControlsV5
                 startPosition = TDataList.Count - 18;
             }
 
-            if (currentPosition > lastVisibleIndex)
+            // When every entry fits, the loop runs out at -1, and the top item can only be 0.
+            if (currentPosition > Math.Max(0, lastVisibleIndex))
             {
                 throw new Exception("currentPosition is too small.");
             }

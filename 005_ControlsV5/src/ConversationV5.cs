@@ -127,12 +127,12 @@ namespace ControlsV5
         return string.Empty;
       if (st.Length < 15)
         return st;
-      var sz = TextRenderer.MeasureText(st, fontToUse);
+      var sz = TextRenderer.MeasureText(st + "...", fontToUse);
       while (sz.Width > width && st.Length > 1)
       {
+        st = st.Remove(st.Length - 1, 1);
         var st1 = st + "...";
         sz = TextRenderer.MeasureText(st1, fontToUse);
-        st = st.Remove(st.Length - 1, 1);
       }
       return st + "...";
     }

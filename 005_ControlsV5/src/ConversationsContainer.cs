@@ -516,6 +516,7 @@ namespace ControlsV5
                 {
                     OnExportExecute(conversationV5, _exportDlg.TextExportMode, _exportDlg.AudioExportMode);
                 }
+                _exportDlg.Dispose();
             });
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Windows.Forms;
@@ -97,8 +98,9 @@ namespace ControlsV5
                 {
                     resp = (HttpWebResponse)req.GetResponse();
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
+                    (e as WebException)?.Response?.Close();
                     args.Cancel = true;
                     return;
                 }
@@ -112,7 +114,11 @@ namespace ControlsV5
                     {
                         using (var imageStream = resp.GetResponseStream())
                         {
-                            args.Result = imageStream == null ? null : Image.FromStream(imageStream);
+                            // The image reads its stream for its whole life, so it gets a copy in
+                            // memory.
+                            var memory = new MemoryStream();
+                            imageStream?.CopyTo(memory);
+                            args.Result = imageStream == null ? null : Image.FromStream(memory);
                         }
 
                         // Returning here skips the cancel below. Any decode failure falls through
@@ -124,6 +130,7 @@ namespace ControlsV5
                     }
                 }
 
+                resp.Close();
                 args.Cancel = true;
             }
         }

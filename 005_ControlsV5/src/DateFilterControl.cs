@@ -117,10 +117,10 @@ namespace ControlsV5
             if (flagWorkout)
                 return;
             // Pushing the end forward raises endDatePicker_ValueChanged, which reports a change as
-            // well.
+            // well, so StartDate is set first.
+            StartDate = startDatePicker.Value;
             if (startDatePicker.Value > endDatePicker.Value)
                 endDatePicker.Value = startDatePicker.Value;
-            StartDate = startDatePicker.Value;
             if (dateFilterChange == null)
                 return;
             dateFilterChange((object)this, e);

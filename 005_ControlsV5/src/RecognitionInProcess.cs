@@ -173,9 +173,9 @@ namespace ControlsV5
 
         public void StartUpdating()
         {
-            // Stops the current timer first so two timers never tick Update together.
-            tmr.Stop();
-            tmr = new Timer {Interval = 300};
+            // Releases the current timer first so two timers never tick Update together.
+            tmr.Dispose();
+            tmr = new Timer(components) {Interval = 300};
             tmr.Tick += Update;
             tmr.Start();
         }

@@ -14,9 +14,9 @@ namespace ControlsV5
         {
             SuspendLayout();
             var label = sender as Label;
-            var g = label.CreateGraphics();
-            // Fits the width to the text so the left-docked labels sit right next to each other.
-            label.Width = TextRenderer.MeasureText(label.Text, label.Font).Width;
+            using (label.CreateGraphics())
+                // Fits the width to the text so the left-docked labels sit right next to each other.
+                label.Width = TextRenderer.MeasureText(label.Text, label.Font).Width;
             ResumeLayout();
         }
     }

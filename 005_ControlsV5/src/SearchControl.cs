@@ -38,7 +38,13 @@ namespace ControlsV5
         public string DefaultSearchText
         {
             get { return defaultSearchText; }
-            set { defaultSearchText = value; }
+            set
+            {
+                // A shown placeholder is replaced by the new one.
+                var placeholderShown = textBox1.Text == defaultSearchText;
+                defaultSearchText = value;
+                if (placeholderShown) textBox1.Text = value;
+            }
         }
 
         #region EVENTS
@@ -63,7 +69,7 @@ namespace ControlsV5
             {
                 // Text equal to the placeholder counts as no search, even if the user typed
                 // exactly that phrase.
-                if (textBox1.Text == Properties.Settings.Default.SearchText)
+                if (textBox1.Text == DefaultSearchText)
                     return string.Empty;
 
                 return textBox1.Text;
@@ -74,7 +80,7 @@ namespace ControlsV5
                 textBox1.Text = value;
                 // An empty value shows the placeholder again, so the getter still returns
                 // string.Empty.
-                if (textBox1.Text == string.Empty) textBox1.Text = Properties.Settings.Default.SearchText;
+                if (textBox1.Text == string.Empty) textBox1.Text = DefaultSearchText;
             }
         }
         #endregion 
@@ -83,7 +89,7 @@ namespace ControlsV5
         {
             // This acts only while the placeholder is shown, so clicks during editing never wipe
             // typed text.
-            if (textBox1.Text == Properties.Settings.Default.SearchText)
+            if (textBox1.Text == DefaultSearchText)
             {
                 try
                 {
@@ -134,7 +140,7 @@ namespace ControlsV5
                     textBox1.SuspendLayout();
                     panel6.SuspendLayout();
 
-                    textBox1.Text = Properties.Settings.Default.SearchText;
+                    textBox1.Text = DefaultSearchText;
 
                     panel4.BackColor = Color.White;
                     textBox1.BackColor = Color.White;

@@ -359,10 +359,12 @@ namespace ControlsV5
         private static int CompareTranscriptRows(Transcript c, Transcript e)
         {
             // Orders by time. When times are equal, the row whose username sorts later comes
-            // first.
+            // first, and rows of the same user are equal.
             var num = (int) (c.time - e.time).TotalMilliseconds;
             if (num != 0)
                 return num;
+            if (c.username == e.username)
+                return 0;
             var list = new List<string> { c.username, e.username };
             list.Sort();
             return list[0] != c.username ? -1 : 1;
