@@ -211,6 +211,7 @@ namespace Tests
                 Assert.Equal(onTop(), shownOnTop());
 
                 list.ScrollToPixelOffset(list.ScrollbarMaximumValue);
+                Assert.True(Ui.PumpUntil(() => Ui.Get<Panel>(list, "ScrollingPanel").Top > 0));
                 container.RemoveConversation("call29");
                 scrollBy(-8 * height);
                 Assert.Equal(onTop(), shownOnTop());
