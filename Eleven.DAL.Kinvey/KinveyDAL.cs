@@ -153,8 +153,7 @@ namespace Eleven.DAL.Kinvey
                 Resource = "/user/" + AppKey
             };
 
-            var query = (string)UserNameQuery.Clone();
-            query = string.Format(query, QueryValue(username));
+            var query = string.Format(UserNameQuery, QueryValue(username));
             request.Resource += query;
 
             var response = ExecuteRequest(kinveyClient, request);
@@ -187,8 +186,7 @@ namespace Eleven.DAL.Kinvey
                 Resource = "/user/" + AppKey
             };
 
-            var query = (string)UserNameQuery.Clone();
-            query = string.Format(query, QueryValue(userName));
+            var query = string.Format(UserNameQuery, QueryValue(userName));
             request.Resource += query;
 
             var response = ExecuteRequest(kinveyClient, request);
@@ -214,8 +212,7 @@ namespace Eleven.DAL.Kinvey
                 Resource = "/user/" + AppKey
             };
 
-            var query = (string)UserNameQuery.Clone();
-            query = string.Format(query, QueryValue(userName));
+            var query = string.Format(UserNameQuery, QueryValue(userName));
             request.Resource += query;
 
             var response = ExecuteRequest(kinveyClient, request);
@@ -239,8 +236,7 @@ namespace Eleven.DAL.Kinvey
                 RequestFormat = RestSharp.DataFormat.Json
             };
 
-            var resource = "/user/" + AppKey + "/login";
-            request.Resource = resource;
+            request.Resource = "/user/" + AppKey + "/login";
 
             var user = new Common.UserClass { username = username, password = password };
 
@@ -375,8 +371,7 @@ namespace Eleven.DAL.Kinvey
             var kinveyDatetime = System.DateTime.FromFileTime(System.Int64.Parse(responseLogin.logintime));
             retTime = kinveyDatetime - responseLogin._kmd.lmt;
 
-            var timeHours = retTime.TotalMilliseconds;
-            var hours = (int)System.Math.Round(timeHours / (60 * 60 * 1000));
+            var hours = (int)System.Math.Round(retTime.TotalMilliseconds / (60 * 60 * 1000));
             retTime = System.TimeSpan.FromHours(hours);
 
             return retTime;
@@ -439,8 +434,7 @@ namespace Eleven.DAL.Kinvey
             };
 
             request.Resource += "/PremiumLicence";
-            var query = (string)IdQuery.Clone();
-            query = string.Format(query, QueryValue(idInPremiumLicense));
+            var query = string.Format(IdQuery, QueryValue(idInPremiumLicense));
             request.Resource += query;
 
             var response = ExecuteRequest(kinveyClient, request);
@@ -544,8 +538,7 @@ namespace Eleven.DAL.Kinvey
 
             request.Resource += "/conversation";
 
-            var query = (string) ConversationIdQuery.Clone();
-            query = string.Format(query, QueryValue(conversationId));
+            var query = string.Format(ConversationIdQuery, QueryValue(conversationId));
             request.Resource += query;
 
             var response = ExecuteRequest(kinveyClient, request);
@@ -576,8 +569,7 @@ namespace Eleven.DAL.Kinvey
 
             request.Resource += "/conversation";
 
-            var query = (string)IdQuery.Clone();
-            query = string.Format(query, QueryValue(id));
+            var query = string.Format(IdQuery, QueryValue(id));
             request.Resource += query;
 
             var response = ExecuteRequest(kinveyClient, request);
@@ -606,8 +598,7 @@ namespace Eleven.DAL.Kinvey
 
             request.Resource += "/msg";
 
-            var query = (string) ConversationIdQuery.Clone();
-            query = string.Format(query, QueryValue(conversationId));
+            var query = string.Format(ConversationIdQuery, QueryValue(conversationId));
             request.Resource += query;
 
             var response = ExecuteRequest(kinveyClient, request);
@@ -748,8 +739,7 @@ namespace Eleven.DAL.Kinvey
             var responseEntity = new Common.UserConversation(conversation);
 
             // hack to patch up for the silly Kinvey DateTime serialization
-            var time = conversation.StartTime;
-            if (time.Ticks == 0)
+            if (conversation.StartTime.Ticks == 0)
                 responseEntity.StartTime = conversation.StartTime;
 
             // subtract the delta time since the conversation start times are already offset from clinents
@@ -783,8 +773,7 @@ namespace Eleven.DAL.Kinvey
 
             request.Resource += "/conversation";
 
-            var query = (string) GetActiveConversationQry.Clone();
-            query = string.Format(query, QueryValue(cyvotraUser));
+            var query = string.Format(GetActiveConversationQry, QueryValue(cyvotraUser));
             request.Resource += query;
 
             var response = ExecuteRequest(kinveyClient, request);
@@ -833,8 +822,7 @@ namespace Eleven.DAL.Kinvey
                 Resource = "/appdata/" + AppKey + "/Errors"
             };
 
-            var query = (string)"?query={{\"user\":\"{0}\"}}".Clone();
-            query = string.Format(query, QueryValue(userName));
+            var query = string.Format("?query={{\"user\":\"{0}\"}}", QueryValue(userName));
             request.Resource += query;
 
             var response = ExecuteRequest(kinveyClient, request);
@@ -856,14 +844,13 @@ namespace Eleven.DAL.Kinvey
                 Resource = "/appdata/" + AppKey + "/Shares"
             };
 
-            var query = (string) "?query={{\"user\":\"{0}\"}}".Clone();
-            query = string.Format(query, QueryValue(user));
+            var query = string.Format("?query={{\"user\":\"{0}\"}}", QueryValue(user));
             request.Resource += query;
 
             var response = ExecuteRequest(kinveyClient, request);
-            var errors = deserializer.Deserialize<System.Collections.Generic.List<Common.Share>>(response);
+            var shares = deserializer.Deserialize<System.Collections.Generic.List<Common.Share>>(response);
 
-            return errors;
+            return shares;
 
         }
 
@@ -900,14 +887,13 @@ namespace Eleven.DAL.Kinvey
                 Resource = "/appdata/" + AppKey + "/Invites"
             };
 
-            var query = (string)"?query={{\"user\":\"{0}\"}}".Clone();
-            query = string.Format(query, QueryValue(user));
+            var query = string.Format("?query={{\"user\":\"{0}\"}}", QueryValue(user));
             request.Resource += query;
 
             var response = ExecuteRequest(kinveyClient, request);
-            var errors = deserializer.Deserialize<System.Collections.Generic.List<Common.InviteClass>>(response);
+            var invites = deserializer.Deserialize<System.Collections.Generic.List<Common.InviteClass>>(response);
 
-            return errors;
+            return invites;
         }
 
         public void InviteSent(string user, string invitee)
@@ -1011,15 +997,15 @@ namespace Eleven.DAL.Kinvey
                 User = currentUserName
             };
 
-            var request0 = new RestSharp.RestRequest(RestSharp.Method.POST)
+            var callRecordRequest = new RestSharp.RestRequest(RestSharp.Method.POST)
             {
                 RequestFormat = RestSharp.DataFormat.Json,
                 Resource = "/appdata/" + AppKey + "/ConversationFiles"
             };
 
-            request0.AddHeader("Content-Type", "application/json");
-            request0.AddBody(callRecord);
-            ExecuteRequest(kinveyClient, request0, System.Net.HttpStatusCode.Created);
+            callRecordRequest.AddHeader("Content-Type", "application/json");
+            callRecordRequest.AddBody(callRecord);
+            ExecuteRequest(kinveyClient, callRecordRequest, System.Net.HttpStatusCode.Created);
             System.Diagnostics.Trace.WriteLine("Added a CallRecord");
         }
 
@@ -1066,8 +1052,7 @@ namespace Eleven.DAL.Kinvey
         {
             kinveyClient.BaseUrl = KinveyBaseAddress;
             kinveyClient.Authenticator = new RestSharp.Authenticators.HttpBasicAuthenticator(AppKey, MasterSecret);
-            var query = (string)IdQuery.Clone();
-            query = string.Format(query, QueryValue(id));
+            var query = string.Format(IdQuery, QueryValue(id));
 
             var request = new RestSharp.RestRequest(RestSharp.Method.GET)
             {
@@ -1116,8 +1101,7 @@ namespace Eleven.DAL.Kinvey
                 Resource = "/user/" + AppKey
             };
 
-            var query = (string)UserNameQuery.Clone();
-            query = string.Format(query, QueryValue(userName));
+            var query = string.Format(UserNameQuery, QueryValue(userName));
             request.Resource += query;
 
             var response = ExecuteRequest(kinveyClient, request);
@@ -1178,12 +1162,10 @@ namespace Eleven.DAL.Kinvey
             var settings = deserializer.Deserialize<System.Collections.Generic.List<Common.ElevenSettings>>(response);
             if (settings != null)
             {
-                var eleven = 
+                return
                     settings.FirstOrDefault(eSettings => eSettings != null && eSettings.Language == ProgramLanguage) ??
                     settings.FirstOrDefault(eSettings => eSettings != null && eSettings.Language == "en") ??
                     new Common.ElevenSettings();
-
-                return eleven;
             }
 
             // return an empty one
@@ -1203,17 +1185,16 @@ namespace Eleven.DAL.Kinvey
 
             request.Resource += "/Invites";
 
-            var query = (string)InviteeNameQuery.Clone();
-            query = string.Format(query, QueryValue(userName));
+            var query = string.Format(InviteeNameQuery, QueryValue(userName));
 
             request.Resource = request.Resource + query + "&sort={\"_id\":-1}&limit=1";
 
             var returnVal = System.DateTime.MinValue;
 
             var response = ExecuteRequest(kinveyClient, request);
-            var invitaions = deserializer.Deserialize<System.Collections.Generic.List<Common.IviteRespClass>>(response);
+            var invitations = deserializer.Deserialize<System.Collections.Generic.List<Common.IviteRespClass>>(response);
 
-            foreach (var inv in invitaions)
+            foreach (var inv in invitations)
             {
                 // kinvey sets time to UTC
                 var dt = System.DateTime.SpecifyKind(inv._kmd.lmt, System.DateTimeKind.Utc);
@@ -1236,8 +1217,7 @@ namespace Eleven.DAL.Kinvey
 
             request.Resource += "/conversation";
 
-            var query = (string)ConversationParticipant.Clone();
-            query = string.Format(query, QueryValue(userName));
+            var query = string.Format(ConversationParticipant, QueryValue(userName));
             request.Resource += query;
 
             var response = ExecuteRequest(kinveyClient, request);
@@ -1266,8 +1246,7 @@ namespace Eleven.DAL.Kinvey
 
             request.Resource += "/msg";
 
-            var query = (string)ConversationIdQuery.Clone();
-            query = string.Format(query, QueryValue(conversationId));
+            var query = string.Format(ConversationIdQuery, QueryValue(conversationId));
             
             request.Resource += query;
 
@@ -1323,8 +1302,7 @@ namespace Eleven.DAL.Kinvey
                     Resource = "/appdata/" + AppKey + "/PremiumCalls"
                 };
 
-                var query = (string) UserNameQuery.Clone();
-                query = string.Format(query, QueryValue(username));
+                var query = string.Format(UserNameQuery, QueryValue(username));
                 request.Resource += query;
 
                 var response = ExecuteRequest(kinveyClient, request);
