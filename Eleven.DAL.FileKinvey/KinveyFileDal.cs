@@ -47,7 +47,7 @@ namespace Eleven.DAL.FileKinvey
 			// BaseOutputDir is joined to the id with no separator, so it must end with one:
 			// "C:\calls\" + "abc" gives "C:\calls\abc".
 			string fileName = BaseOutputDir + conversationId;
-			var enf =
+			var conversationFile =
 				new EncryptedFile2(
 					fileName,
 					ownerUser,
@@ -68,7 +68,7 @@ namespace Eleven.DAL.FileKinvey
 					});
 			// The new file is built before the old one is closed, then becomes current.
 			CloseCurrentFile();
-			currentConversationFile = enf;
+			currentConversationFile = conversationFile;
 			return "ok";
 		}
 
@@ -115,7 +115,7 @@ namespace Eleven.DAL.FileKinvey
 			}
 
 			if(currentConversationFile != null)
-				if(currentConversationFile.Name == ((conversationId ?? "") + "") || currentConversationFile.Name == BaseOutputDir + conversationId)
+				if(currentConversationFile.Name == (conversationId ?? "") || currentConversationFile.Name == BaseOutputDir + conversationId)
 				{
 					return;
 				}
@@ -206,11 +206,11 @@ namespace Eleven.DAL.FileKinvey
 					if(exportWav)
 					{
 						// save WAV
-						using(var inboundReader = new WaveFileReader(outboundWavStream))
+						using(var outboundReader = new WaveFileReader(outboundWavStream))
 						{
 							// A single-input mixer turns the reader into float samples, which
 							// CreateWaveFile16 then writes as 16-bit PCM.
-							var mixer = new MixingSampleProvider(new List<ISampleProvider> { inboundReader.ToSampleProvider() });
+							var mixer = new MixingSampleProvider(new List<ISampleProvider> { outboundReader.ToSampleProvider() });
 							WaveFileWriter.CreateWaveFile16(output + ".wav", mixer);
 						}
 					}
@@ -287,22 +287,22 @@ namespace Eleven.DAL.FileKinvey
 			try
 			{
 				// get mp3 streams:
-				MemoryStream inboundMp3Stream = 
+				MemoryStream mp3Stream = 
 					saveInboundChannel ? 
 					GetInboundChannelStream(conversationId, ownerName) : 
 					GetOutboundChannelStream(conversationId, ownerName);
-				if(inboundMp3Stream == null)
+				if(mp3Stream == null)
 				{
 					Trace.WriteLine("No audio retrieved from conversation file!");
 					return false;
 				}
 				// convert mp3 to wav
-				MemoryStream outboundWavStream = AudioConverter.Mp3ToWav(inboundMp3Stream);
-				using(var outboundReader = new WaveFileReader(outboundWavStream))
+				MemoryStream wavStream = AudioConverter.Mp3ToWav(mp3Stream);
+				using(var reader = new WaveFileReader(wavStream))
 				{
 					var mixer = new MixingSampleProvider(new List<ISampleProvider>
 						{
-							outboundReader.ToSampleProvider()
+							reader.ToSampleProvider()
 						});
 					WaveFileWriter.CreateWaveFile16(outputPath, mixer);
 				}
@@ -430,12 +430,12 @@ namespace Eleven.DAL.FileKinvey
 			SetConversation(conversation.ConversationId, conversation.OwnerUserId);
 			// The header is written with UTC times. The readers GetConversation and
 			// GetAllConversations turn them back into local time.
-			UserConversationV5 c = new UserConversationV5(conversation)
+			UserConversationV5 utcConversation = new UserConversationV5(conversation)
 			                       	{
 			                       		StartTime = conversation.StartTime.ToUniversalTime(),
 			                       		EndTime = conversation.EndTime.ToUniversalTime()
 			                       	};
-			currentConversationFile.UpdateUserConversation(c);
+			currentConversationFile.UpdateUserConversation(utcConversation);
 		}
 
 		private void SetMessages(string conversationId, string ownerName, UserChatMessage[] messages)
@@ -494,7 +494,7 @@ namespace Eleven.DAL.FileKinvey
 			string[] files = Directory.GetFiles(BaseOutputDir);
 			// Only file names with no '.' are treated as conversation files.
 			files = files.Where(s => !Path.GetFileName(s).Contains('.')).ToArray();
-			var res = new List<UserConversationV5>();
+			var conversations = new List<UserConversationV5>();
 			foreach(var file in files)
 			{
 				IEncryptedFile encryptedFile = null;
@@ -515,7 +515,7 @@ namespace Eleven.DAL.FileKinvey
 					if(ownerName == "NEXT")
 						continue;
 
-						res.Add(
+						conversations.Add(
 							new UserConversationV5(encryptedFile.Header.UserConversationV5)
 							{
 								StartTime = encryptedFile.Header.UserConversationV5.StartTime.ToLocalTime(),
@@ -534,8 +534,8 @@ namespace Eleven.DAL.FileKinvey
 				}
 			}
 			// The comparison is reversed, so the newest conversation comes first.
-			res.Sort((conversation, userConversation) => userConversation.StartTime.CompareTo(conversation.StartTime)); // order by conversation start time 
-			return res;
+			conversations.Sort((conversation, userConversation) => userConversation.StartTime.CompareTo(conversation.StartTime)); // order by conversation start time 
+			return conversations;
 		}
 
 		public UserConversationV5 GetConversation(string conversationId, string ownerName)
