@@ -5,7 +5,6 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 using Eleven.Common;
-using Encryption;
 using Newtonsoft.Json;
 
 namespace Encryption
@@ -41,9 +40,7 @@ namespace Encryption
         {
             try
             {
-                var jsonPart = GetJsonMessages();
-                var result = JsonConvert.DeserializeObject<List<UserChatMessage>>(jsonPart);
-                return result;
+                return JsonConvert.DeserializeObject<List<UserChatMessage>>(GetJsonMessages());
             }
             catch (Exception ex)
             {
@@ -57,13 +54,13 @@ namespace Encryption
             if (distance <= 0) return;
             File.Position = startIndex;
             var suffix = new byte[File.Length - startIndex];
-            var readed = File.Read(suffix, 0, suffix.Length);
-            Trace.WriteLine("MoveDown read: " + readed);
+            var read = File.Read(suffix, 0, suffix.Length);
+            Trace.WriteLine("MoveDown read: " + read);
 
             var empty = new byte[BufferInSize];
-            if ((readed = File.Read(empty, 0, empty.Length)) > 0)
+            if ((read = File.Read(empty, 0, empty.Length)) > 0)
             {
-                Trace.WriteLine("Something wrong in moveDown, not read data: " + readed);
+                Trace.WriteLine("Something wrong in moveDown, not read data: " + read);
             }
             File.Position = startIndex;
             var buffer = new byte[distance * BufferInSize];
@@ -94,8 +91,7 @@ namespace Encryption
 
         protected static string GetString(byte[] bytes)
         {
-            var result = Encoding.UTF8.GetString(bytes).Trim('\0');
-            return result;
+            return Encoding.UTF8.GetString(bytes).Trim('\0');
         }
 
         protected static DateTime GetTime(byte[] bytes)

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Eleven.Common;
-using Encryption;
 using Newtonsoft.Json;
 
 namespace Encryption
@@ -83,7 +82,7 @@ namespace Encryption
         public void SetAudioAndMessages(string sourceAudioFile, UserChatMessage[] textMessages, bool isOutboundChannel = true)
         {
             AddAudioChannel(sourceAudioFile, isOutboundChannel);
-            if ((textMessages != null))
+            if (textMessages != null)
             {
                 AddMessages(textMessages);
             }
@@ -114,9 +113,7 @@ namespace Encryption
 
         public List<string> GetParticipants()
         {
-            string jsonString = GetJsonParticipants();
-            var result = JsonConvert.DeserializeObject<List<string>>(jsonString);
-            return result;
+            return JsonConvert.DeserializeObject<List<string>>(GetJsonParticipants());
         }
 
         protected override MemoryStream GetChannelStream(bool isOutboundChannel)
@@ -151,12 +148,12 @@ namespace Encryption
         {
             var length = Header.OutboundChannelLength;
             File.Position = GetOutboundChannelPosition();
-            using (var resFile = new FileStream(outFileName, FileMode.Create))
+            using (var outFile = new FileStream(outFileName, FileMode.Create))
             {
                 for (var i = 0; i < length; i++)
                 {
                     var block = ReadBytes();
-                    resFile.Write(block, 0, block.Length);
+                    outFile.Write(block, 0, block.Length);
                 }
             }
         }
@@ -165,12 +162,12 @@ namespace Encryption
         {
             var length = Header.InboundChannelLength;
             File.Position = GetInboundChannelPosition();
-            using (var resFile = new FileStream(outFileName, FileMode.Create))
+            using (var outFile = new FileStream(outFileName, FileMode.Create))
             {
                 for (var i = 0; i < length; i++)
                 {
                     var block = ReadBytes();
-                    resFile.Write(block, 0, block.Length);
+                    outFile.Write(block, 0, block.Length);
                 }
             }
         }
@@ -205,13 +202,13 @@ namespace Encryption
                 WriteFileHeader(copiedHeader);
                 File.Position = isOutboundChannel ? GetOutboundChannelPosition() : GetInboundChannelPosition();
                 var block = new byte[BufferOutSize];
-                int readed;
-                while ((readed = sourceFile.Read(block, 0, BufferOutSize)) == BufferOutSize)
+                int read;
+                while ((read = sourceFile.Read(block, 0, BufferOutSize)) == BufferOutSize)
                 {
                     WriteBytes(block);
                     block = new byte[BufferOutSize];
                 }
-                if (readed > 0)
+                if (read > 0)
                 {
                     WriteBytes(block);
                 }
@@ -248,13 +245,13 @@ namespace Encryption
             File.Position = isOutboundChannel ? GetOutboundChannelPosition() : GetInboundChannelPosition();
             sourceStream.Position = 0;
             var block = new byte[BufferOutSize];
-            int readed;
-            while ((readed = sourceStream.Read(block, 0, BufferOutSize)) == BufferOutSize)
+            int read;
+            while ((read = sourceStream.Read(block, 0, BufferOutSize)) == BufferOutSize)
             {
                 WriteBytes(block);
                 block = new byte[BufferOutSize];
             }
-            if (readed > 0)
+            if (read > 0)
             {
                 WriteBytes(block);
             }
@@ -335,16 +332,16 @@ namespace Encryption
             {
                 throw new ArgumentException("Must have at least 1 participant", "newParticipants");
             }
-            var existingParticipante = GetParticipants();
-            if (existingParticipante != null)
+            var existingParticipants = GetParticipants();
+            if (existingParticipants != null)
             {
-                existingParticipante.AddRange(newParticipants);
+                existingParticipants.AddRange(newParticipants);
             }
             else
             {
-                existingParticipante = newParticipants.ToList();
+                existingParticipants = newParticipants.ToList();
             }
-            var json = JsonConvert.SerializeObject(existingParticipante);
+            var json = JsonConvert.SerializeObject(existingParticipants);
             var bytes = GetBytes(json);
             var copiedHeader = CopyFileHeader();
 
@@ -445,7 +442,7 @@ namespace Encryption
 
         private long GetParticipantsPosition()
         {
-            long result = 10 * BufferInSize;
+            long result = FileHeader.HeaderSize * BufferInSize;
             result += Header.OutboundChannelLength * BufferInSize;
             result += Header.InboundChannelLength * BufferInSize;
             return result;
@@ -453,7 +450,7 @@ namespace Encryption
 
         protected override long GetTextPosition()
         {
-            long result = 10 * BufferInSize;
+            long result = FileHeader.HeaderSize * BufferInSize;
             result += Header.OutboundChannelLength * BufferInSize;
             result += Header.InboundChannelLength * BufferInSize;
             result += ((FileHeader)Header).ParticipantsLength * BufferInSize;
@@ -463,7 +460,7 @@ namespace Encryption
         protected override long GetOutboundChannelPosition()
         {
             Trace.WriteLine("Using parent!");
-            return 10*BufferInSize;
+            return FileHeader.HeaderSize * BufferInSize;
         }
 
         protected override long GetInboundChannelPosition()

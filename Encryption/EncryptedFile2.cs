@@ -96,8 +96,7 @@ namespace Encryption
     {
       // The header always starts right after the fixed 1024-byte owner block.
       File.Position = SmallBufferSize;
-      var fileHeader = JsonConvert.DeserializeObject<FileHeader2>(ReadString());
-      return fileHeader;
+      return JsonConvert.DeserializeObject<FileHeader2>(ReadString());
     }
 
     void WriteFileHeader(FileHeader2 fileHeader, string ownerName = null)
@@ -170,7 +169,7 @@ namespace Encryption
       {
         // Block count rounds up, so a 40000-byte source gives ceil(40000 / 16384) = 3 blocks and
         // the last block is stored as a full block, padded.
-        var length = (int)Math.Ceiling((double)audioSource.Length / 16384); // ceil because we save 16384 bytes blocks, and we must save the last one as a full block as well
+        var length = (int)Math.Ceiling((double)audioSource.Length / BufferOutSize); // ceil because we save 16384 bytes blocks, and we must save the last one as a full block as well
         if (isOutboundChannel)
         {
           // MoveDown runs while Header still holds the old lengths, so the insertion point comes
@@ -218,7 +217,7 @@ namespace Encryption
       var fileHeader = CopyFileHeader();
 
       // Set Audio
-      var length = (int)Math.Ceiling((double)sourceStream.Length / 16384); // ceil because we save 16384 bytes blocks, and we must save the last one as a full block as well
+      var length = (int)Math.Ceiling((double)sourceStream.Length / BufferOutSize); // ceil because we save 16384 bytes blocks, and we must save the last one as a full block as well
       if (isOutboundChannel)
       {
         MoveDown(GetOutboundChannelPosition(), length);
@@ -246,38 +245,36 @@ namespace Encryption
 
     public void CopyOutboundChannel(string outFileName)
     {
-      var fileHeader = Header;
-      var blocks = fileHeader.OutboundChannelLength;
+      var blocks = Header.OutboundChannelLength;
       if (blocks <= 0)
         throw new Exception("Can not copy outbound channel, because it's length is 0.");
 
       // Blocks are read back in full, so the copied file is a multiple of the block size and may
       // end in padding zeros.
       File.Position = GetOutboundChannelPosition();
-      using (var fout = new FileStream(outFileName, FileMode.Create))
+      using (var outFile = new FileStream(outFileName, FileMode.Create))
       {
         for (var i = 0; i < blocks; i++)
         {
           var bytes = ReadBytes();
-          fout.Write(bytes, 0, bytes.Length);
+          outFile.Write(bytes, 0, bytes.Length);
         }
       }
     }
 
     public void CopyInboundChannel(string outFileName)
     {
-      var fileHeader = Header;
-      var blocks = fileHeader.InboundChannelLength;
+      var blocks = Header.InboundChannelLength;
       if (blocks <= 0)
         throw new Exception("Can not copy inbound channel, because it's length is 0.");
 
       File.Position = GetInboundChannelPosition();
-      using (var fout = new FileStream(outFileName, FileMode.Create))
+      using (var outFile = new FileStream(outFileName, FileMode.Create))
       {
         for (var i = 0; i < blocks; i++)
         {
           var bytes = ReadBytes();
-          fout.Write(bytes, 0, bytes.Length);
+          outFile.Write(bytes, 0, bytes.Length);
         }
       }
     }
@@ -291,9 +288,8 @@ namespace Encryption
           return null;
 
         var blocks = isOutboundChannel ? Header.OutboundChannelLength : Header.InboundChannelLength;
-        // Multiplying by 16384L keeps the size calculation in long, so a large block count cannot
-        // overflow int here.
-        var completeBytes = new byte[blocks * 16384L];
+        // The block count is a long, so a large count cannot overflow int here.
+        var completeBytes = new byte[blocks * BufferOutSize];
 
         File.Position = isOutboundChannel ? GetOutboundChannelPosition() : GetInboundChannelPosition();
 
@@ -348,14 +344,14 @@ namespace Encryption
         throw new ArgumentNullException("textMessages");
 
       // Existing messages are read back and merged, then the whole text section is rewritten.
-      var arrayList = GetMessages();
-      if (arrayList != null)
-        arrayList.AddRange(textMessages);
+      var messages = GetMessages();
+      if (messages != null)
+        messages.AddRange(textMessages);
       else
-        arrayList = textMessages.ToList();
+        messages = textMessages.ToList();
 
       // This is not the most efficient, but allows to loose any data which was written before.
-      SetMessages(arrayList.ToArray());
+      SetMessages(messages.ToArray());
     }
 
     protected override string GetJsonMessages()
@@ -380,7 +376,7 @@ namespace Encryption
 
       // TextLength counts 16384-byte blocks, not bytes. An empty array still serializes to "[]",
       // so there is at least one block.
-      var blocks = (int)Math.Ceiling((double)bytes.Length / 16384);
+      var blocks = (int)Math.Ceiling((double)bytes.Length / BufferOutSize);
       fileHeader.TextLength = blocks;
       // The header is written first, so GetTextPosition below sees the current channel lengths.
       WriteFileHeader(fileHeader);
