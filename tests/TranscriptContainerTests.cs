@@ -24,7 +24,7 @@ namespace Tests
 
         private static BufferedScrollableControl<TranscriptInControl, TranscriptControl> Rows(TranscriptContainer view)
         {
-            return Ui.Get<BufferedScrollableControl<TranscriptInControl, TranscriptControl>>(view, "_trControl");
+            return Ui.Get<BufferedScrollableControl<TranscriptInControl, TranscriptControl>>(view, "_bufferedTranscripts");
         }
 
         [Fact]

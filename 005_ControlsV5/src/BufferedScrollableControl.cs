@@ -265,11 +265,11 @@ namespace ControlsV5
 
                 TControlsHeightsList.Clear();
                 var height = 0;
-                foreach (var cntrl in controls)
+                foreach (var control in controls)
                 {
-                    cntrl.Top = height;
-                    height += cntrl.Height;
-                    TControlsHeightsList.Add(cntrl.Height);
+                    control.Top = height;
+                    height += control.Height;
+                    TControlsHeightsList.Add(control.Height);
                 }
 
                 ScrollContentPanel.Height = height;
@@ -452,16 +452,16 @@ namespace ControlsV5
             // This is the number of SmallChange steps in the move. For example, 70 px at 20 px per
             // step gives 4. Above MaximumSmallChangeCount, the overlay is shown and rows are not
             // refreshed on each step.
-            var sc = (int)Math.Ceiling((double)Math.Abs(difference) / vScrollBar.SmallChange);
+            var smallChangeCount = (int)Math.Ceiling((double)Math.Abs(difference) / vScrollBar.SmallChange);
 
-            var smallChange = sc <= MaximumSmallChangeCount;
-            if (sc > MaximumSmallChangeCount)
+            var smallChange = smallChangeCount <= MaximumSmallChangeCount;
+            if (smallChangeCount > MaximumSmallChangeCount)
             {
                 ShowScrollingPanel(scrollDown);
             }
 
             var count = 0;
-            var prev = PreviousScrollbarValue;
+            var previousValue = PreviousScrollbarValue;
             if (difference > 0)
             {
                 // The move is split into steps of at most SmallChange. A 70 px move runs as 20,
@@ -470,10 +470,10 @@ namespace ControlsV5
                 {
                     var smallBatch = difference > vScrollBar.SmallChange ? vScrollBar.SmallChange : difference;
 
-                    RefreshTBuffer(prev, prev + smallBatch, smallChange);
+                    RefreshTBuffer(previousValue, previousValue + smallBatch, smallChange);
                     count += smallChange ? 1 : 0;
                     difference -= smallBatch;
-                    prev += smallBatch;
+                    previousValue += smallBatch;
                 }
             }
             else
@@ -482,15 +482,15 @@ namespace ControlsV5
                 {
                     var smallBatch = difference < -vScrollBar.SmallChange ? -vScrollBar.SmallChange : difference;
 
-                    RefreshTBuffer(prev, prev + smallBatch, smallChange);
+                    RefreshTBuffer(previousValue, previousValue + smallBatch, smallChange);
                     count += smallChange ? 1 : 0;
                     difference -= smallBatch;
-                    prev += smallBatch;
+                    previousValue += smallBatch;
                 }
             }
 
-            WriteLine(string.Format("executed small change {0} time(s), count:{1}", sc, count));
-            if (sc > MaximumSmallChangeCount)
+            WriteLine(string.Format("executed small change {0} time(s), count:{1}", smallChangeCount, count));
+            if (smallChangeCount > MaximumSmallChangeCount)
             {
                 LastScrollTime = DateTime.Now;
 
@@ -512,14 +512,14 @@ namespace ControlsV5
 
         private void DelayedRefresh(object c, bool scrollDown)
         {
-            var temp = (DateTime)c;
+            var scrollTime = (DateTime)c;
 
-            WriteLine("delaying update:" + temp.Ticks);
+            WriteLine("delaying update:" + scrollTime.Ticks);
             Thread.Sleep(RefreshTimeoutMilliseconds);
 
             // A newer fast jump has replaced the stamp, so that jump's own worker will do the
             // refresh.
-            if (LastScrollTime != temp)
+            if (LastScrollTime != scrollTime)
             {
                 WriteLine("delaying update not valid, return");
                 return;
@@ -549,14 +549,14 @@ namespace ControlsV5
             }
         }
 
-        private void RefreshTBuffer(int oldv, int newv, bool refreshRequired)
+        private void RefreshTBuffer(int oldValue, int newValue, bool refreshRequired)
         {
-            if (oldv == newv)
+            if (oldValue == newValue)
             {
                 return;
             }
 
-            var newPos = GetCurrentPosition(newv);
+            var newPos = GetCurrentPosition(newValue);
             if (newPos >= TDataList.Count || newPos < 0)
             {
                 throw new ArgumentException(string.Format("invalid newPos:--{0}--, TDataList.Count:---{1}---", newPos, TDataList.Count));
@@ -564,26 +564,26 @@ namespace ControlsV5
 
             WriteLine(string.Empty);
             WriteLine("newPos:" + newPos);
-            var difference = newv - oldv;
+            var difference = newValue - oldValue;
             // Rows are swapped only when the new position leaves this window. With 40 items,
             // forward shifts happen for positions 6 to 27 and backward shifts for 5 to 26. Outside
             // it, only panelContent moves.
-            var rf = newPos >= 6 && newPos <= TDataList.Count - 6 - 6 - 1;
-            var rb = newPos >= 5 && newPos <= TDataList.Count - 6 - 6 - 2;
+            var canShiftForward = newPos >= 6 && newPos <= TDataList.Count - 6 - 6 - 1;
+            var canShiftBackward = newPos >= 5 && newPos <= TDataList.Count - 6 - 6 - 2;
 
-            var ddd = Math.Abs(newPos - LastPosition);
-            WriteLine("DDD:" + ddd);
+            var rowDistance = Math.Abs(newPos - LastPosition);
+            WriteLine("DDD:" + rowDistance);
             // Each call is expected to cross at most one row. The batching in
             // VScrollBarValueChanged keeps every step within SmallChange (20 px), so a row shorter
             // than that can trigger this exception.
-            if (ddd > 1)
+            if (rowDistance > 1)
             {
-                throw new Exception("difference greater than 1:" + ddd);
+                throw new Exception("difference greater than 1:" + rowDistance);
             }
 
             // At the same row, or a one-row move near either end of the list, the existing rows
             // stay and panelContent is slid by the pixel difference.
-            if (ddd == 0 || (ddd == 1 && ((difference > 0 && !rf) || (difference < 0 && !rb))))
+            if (rowDistance == 0 || (rowDistance == 1 && ((difference > 0 && !canShiftForward) || (difference < 0 && !canShiftBackward))))
             {
                 LastPosition = newPos;
                 panelContent.Top -= difference;
@@ -594,16 +594,16 @@ namespace ControlsV5
             WriteLine("before Refresh");
 
             WriteLine("Previous   controls names:" + TControlsCollection.Select(c => c.Name).Aggregate(string.Empty, (c, d) => c + "--" + d));
-            var absd = Math.Abs(difference);
+            var absoluteDifference = Math.Abs(difference);
 
             // A non-null result means a row now holds different data, so the type check and the
             // change event follow.
-            var dummyControl = newPos > LastPosition
-                ? ShiftBufferForward(absd, newPos, refreshRequired)
-                : ShiftBufferBackward(absd, newPos, refreshRequired);
-            if (dummyControl != null)
+            var changedControl = newPos > LastPosition
+                ? ShiftBufferForward(absoluteDifference, newPos, refreshRequired)
+                : ShiftBufferBackward(absoluteDifference, newPos, refreshRequired);
+            if (changedControl != null)
             {
-                CheckTControlType(dummyControl);
+                CheckTControlType(changedControl);
                 FireTControlsTDataChangedEvent();
             }
 

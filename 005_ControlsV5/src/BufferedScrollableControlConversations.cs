@@ -22,7 +22,7 @@ namespace ControlsV5
 
         private readonly TFilter conversationsFilter;
 
-        private readonly Action<bool> setMessageVisibiliyAction;
+        private readonly Action<bool> setMessageVisibilityAction;
 
         private ReadOnlyCollection<int> TControlsHeightsListUnfiltered;
 
@@ -32,7 +32,7 @@ namespace ControlsV5
 
         public BufferedScrollableControlConversations(IEnumerable<UserConversationWithTranscripts> tDataEnumerable,
             Func<UserConversationWithTranscripts, ConversationBase> getControlFromData, TFilter conversationsFilter,
-            Action<bool> setMessageVisibiliyAction, int? width = null, int? height = null, Color? backgroundColor = null)
+            Action<bool> setMessageVisibilityAction, int? width = null, int? height = null, Color? backgroundColor = null)
             : base(tDataEnumerable, getControlFromData, width, height, backgroundColor)
         {
             if (conversationsFilter == null)
@@ -42,7 +42,7 @@ namespace ControlsV5
             this.conversationsFilter = conversationsFilter;
             // Every filter change rebuilds the filtered lists from the unfiltered pair.
             this.conversationsFilter.FilterChanged += this.RefreshConversations;
-            this.setMessageVisibiliyAction = setMessageVisibiliyAction;
+            this.setMessageVisibilityAction = setMessageVisibilityAction;
             this.ScrollingLabel.Font = new Font("Tahoma", 16);
             this.RefreshSize(this, EventArgs.Empty);
             // The unfiltered copies are taken only after the base class has loaded the data and
@@ -200,7 +200,7 @@ namespace ControlsV5
                     this.TControlsHeightsList.RemoveAt(i);
 
                     // Buffered mode always fills exactly 18 controls, so fewer entries switch it off.
-                    if (this.TDataList.Count < 18)
+                    if (this.TDataList.Count < TotalBufferLength)
                     {
                         this.DisableBufferedScroll();
                     }
@@ -318,19 +318,19 @@ namespace ControlsV5
 
         private void RefreshConversations()
         {
-            this.setMessageVisibiliyAction(false);
+            this.setMessageVisibilityAction(false);
 
             // The filtered lists are rebuilt from the unfiltered pair in its order. The height at
             // each kept index comes along with its data.
-            var filteredTDataList2 = new List<UserConversationWithTranscripts>();
-            var filteredTControlsHeightsList2 = new List<int>();
+            var filteredDataList = new List<UserConversationWithTranscripts>();
+            var filteredHeightsList = new List<int>();
 
             for (int i = 0; i < this.UnfilteredDataCollection.Count; i++)
             {
                 if (this.conversationsFilter.DataSatisfiesFilters(this.UnfilteredDataCollection[i]))
                 {
-                    filteredTDataList2.Add(this.UnfilteredDataCollection[i]);
-                    filteredTControlsHeightsList2.Add(this.TControlsHeightsListUnfiltered[i]);
+                    filteredDataList.Add(this.UnfilteredDataCollection[i]);
+                    filteredHeightsList.Add(this.TControlsHeightsListUnfiltered[i]);
                 }
             }
 
@@ -339,11 +339,11 @@ namespace ControlsV5
                 // The view is reset to the top before the shorter list is installed, so the old
                 // position cannot point past its end.
                 this.vScrollBar.Value = 0;
-                this.TDataList = filteredTDataList2;
-                this.TControlsHeightsList = filteredTControlsHeightsList2;
+                this.TDataList = filteredDataList;
+                this.TControlsHeightsList = filteredHeightsList;
                 // Buffered mode always fills exactly 18 controls, so it is used only when at least
                 // 18 entries match.
-                if (filteredTDataList2.Count < 18)
+                if (filteredDataList.Count < TotalBufferLength)
                 {
                     this.DisableBufferedScroll();
                 }
@@ -355,9 +355,9 @@ namespace ControlsV5
             else
             {
                 this.panelContent.AutoScrollPosition = new Point(0, 0);
-                this.TDataList = filteredTDataList2;
-                this.TControlsHeightsList = filteredTControlsHeightsList2;
-                if (filteredTDataList2.Count >= 18)
+                this.TDataList = filteredDataList;
+                this.TControlsHeightsList = filteredHeightsList;
+                if (filteredDataList.Count >= TotalBufferLength)
                 {
                     this.EnableBufferedScroll();
                 }
@@ -368,9 +368,9 @@ namespace ControlsV5
             }
 
             // The message was hidden first, so it stays visible only when no entry matches.
-            if (!filteredTDataList2.Any())
+            if (!filteredDataList.Any())
             {
-                this.setMessageVisibiliyAction(true);
+                this.setMessageVisibilityAction(true);
             }
         }
 
@@ -539,12 +539,12 @@ namespace ControlsV5
             }
 
             // If too many tail, take head.
-            if (startPosition + 18 > TDataList.Count)
+            if (startPosition + TotalBufferLength > TDataList.Count)
             {
                 // Pulled back so that all 18 slots fit. With 20 entries and a current position of
                 // 16, the start is 2 instead of 10. This needs at least 18 entries, otherwise the
                 // start becomes negative.
-                startPosition = TDataList.Count - 18;
+                startPosition = TDataList.Count - TotalBufferLength;
             }
 
             // When every entry fits, the loop runs out at -1, and the top item can only be 0.
@@ -553,15 +553,15 @@ namespace ControlsV5
                 throw new Exception("currentPosition is too small.");
             }
 
-            ReadOnlyCollection<ConversationBase> tempConversationControlsList =
+            ReadOnlyCollection<ConversationBase> conversationControls =
                 this.TControlsCollection;
 
             // Assumes TControlsCollection holds 18 controls. Each one is checked after new data
             // arrives because its type may no longer match the call state.
-            for (int j = 0; j < 18; j++)
+            for (int j = 0; j < TotalBufferLength; j++)
             {
-                tempConversationControlsList[j].SetData(this.TDataList[startPosition + j], true);
-                this.CheckTControlType(tempConversationControlsList[j]);
+                conversationControls[j].SetData(this.TDataList[startPosition + j], true);
+                this.CheckTControlType(conversationControls[j]);
             }
             
             this.FireTControlsTDataChangedEvent();

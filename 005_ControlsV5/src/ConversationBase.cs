@@ -156,13 +156,12 @@ namespace ControlsV5
         {
             // Cursor.Position is in screen coordinates. It is converted to this control's
             // coordinates even when a child panel raised the event.
-            Point ptClientOrigin = Cursor.Position;
-            ptClientOrigin = PointToClient(ptClientOrigin);
+            Point cursorPosition = PointToClient(Cursor.Position);
             if (!Selected)
             {
                 var rectangle = this.ClientRectangle;
 
-                if (rectangle.Contains(ptClientOrigin))
+                if (rectangle.Contains(cursorPosition))
                     HighlightBackground();
             }
         }
@@ -170,10 +169,9 @@ namespace ControlsV5
         {
             // Moving from this control onto a child panel raises MouseLeave here while the cursor
             // is still inside, so unhighlight only when the cursor has truly left the client area.
-            Point ptClientOrigin = Cursor.Position;
-            ptClientOrigin = PointToClient(ptClientOrigin);
+            Point cursorPosition = PointToClient(Cursor.Position);
             var rectangle = this.ClientRectangle;
-            if (!rectangle.Contains(ptClientOrigin) && !Selected)
+            if (!rectangle.Contains(cursorPosition) && !Selected)
                 UnhighlightBackground();
         }
         protected virtual void HighlightBackground()
@@ -234,14 +232,14 @@ namespace ControlsV5
         {
             // A null other, or an item whose data is null, sorts after items that have data.
             if (other == null) return -1;
-            var data = other.GetData();
+            var otherData = other.GetData();
             var thisData = GetData();
-            if (thisData == null && data == null) return 0;
+            if (thisData == null && otherData == null) return 0;
             if (thisData == null) return 1;
-            if (data == null) return -1;
+            if (otherData == null) return -1;
             // Negated so later StartTime sorts first: this at 10:05 and other at 10:00 gives
             // positive ticks, so -1, and this goes ahead.
-            var result = (thisData.StartTime - data.StartTime).Ticks;
+            var result = (thisData.StartTime - otherData.StartTime).Ticks;
             return -Math.Sign(result);
         }
         #endregion

@@ -65,8 +65,8 @@ namespace ControlsV5
     {
       btnDelete.Enabled = false;
       btnExport.Enabled = false;
-      btnExport.BackColor = DisbaleExportColor;
-      btnDelete.BackColor = DisbaleDeleteColor;
+      btnExport.BackColor = DisableExportColor;
+      btnDelete.BackColor = DisableDeleteColor;
     }
 
     #endregion
@@ -108,7 +108,7 @@ namespace ControlsV5
         var parties = conversation.Participants.Except(new List<string> { conversation.OwnerUserId }).ToList();
         // A call with no party besides the owner shows an empty number.
         string number = parties.Count > 0 ? parties[0] : string.Empty;
-        lb_SendersName.Text = GetFormattedppphoneNumber(number, lb_SendersName.Font, lb_SendersName.Width);
+        lb_SendersName.Text = GetFormattedPhoneNumber(number, lb_SendersName.Font, lb_SendersName.Width);
       }
     }
 
@@ -121,7 +121,7 @@ namespace ControlsV5
     /// and keep at least one character, trimmed one character at a time until the measured text
     /// fits the width.
     /// </summary>
-    static string GetFormattedppphoneNumber(string st, System.Drawing.Font fontToUse, int width)
+    static string GetFormattedPhoneNumber(string st, System.Drawing.Font fontToUse, int width)
     {
       if (st == null)
         return string.Empty;
@@ -131,8 +131,7 @@ namespace ControlsV5
       while (sz.Width > width && st.Length > 1)
       {
         st = st.Remove(st.Length - 1, 1);
-        var st1 = st + "...";
-        sz = TextRenderer.MeasureText(st1, fontToUse);
+        sz = TextRenderer.MeasureText(st + "...", fontToUse);
       }
       return st + "...";
     }
@@ -159,26 +158,26 @@ namespace ControlsV5
 
     #region Private Methods
 
-    void Oml_Scroll(object sender, ScrollEventArgs e)
+    void ConversationV5_Scroll(object sender, ScrollEventArgs e)
     {
        SetHighLight(false);
     }
 
     string GetCallLengthText()
     {
-      string stlen = Settings.Default.CallLengthUnknown;
+      string callLength = Settings.Default.CallLengthUnknown;
       if (OnGetConversationLength != null)
       {
         // A failing length handler leaves CallLengthUnknown shown instead of breaking the item.
         try
         {
-          stlen = OnGetConversationLength(conversationWithTranscripts);
+          callLength = OnGetConversationLength(conversationWithTranscripts);
         }
         catch (Exception)
         {
         }
       }
-      return stlen;
+      return callLength;
     }
 
     /// <summary>
@@ -191,8 +190,8 @@ namespace ControlsV5
       lbTimeSpacer.Visible = !Selected;
       btnDelete.Enabled = !isTutorialMode;
       btnExport.Enabled = !isTutorialMode;
-      btnDelete.BackColor = isTutorialMode ? DisbaleDeleteColor : DeleteColor;
-      btnExport.BackColor = isTutorialMode ? DisbaleExportColor : ExportColor;
+      btnDelete.BackColor = isTutorialMode ? DisableDeleteColor : DeleteColor;
+      btnExport.BackColor = isTutorialMode ? DisableExportColor : ExportColor;
       btnDelete.Visible = Selected;
       btnExport.Visible = Selected;
       this.BackColor = Selected ? SelectedColor : NormalColor;
@@ -339,7 +338,7 @@ namespace ControlsV5
       this.Controls.Add(this.lb_InitialDate);
       this.Name = "ConversationV5";
       this.Padding = new System.Windows.Forms.Padding(5, 5, 5, 0);
-      this.Scroll += new System.Windows.Forms.ScrollEventHandler(this.Oml_Scroll);
+      this.Scroll += new System.Windows.Forms.ScrollEventHandler(this.ConversationV5_Scroll);
       this.Click += new System.EventHandler(this.ConversationBase_Click);
       this.MouseEnter += new System.EventHandler(this.SetHighLight_MouseEnter);
       this.MouseLeave += new System.EventHandler(this.SetHighLight_MouseLeave);
@@ -371,7 +370,7 @@ namespace ControlsV5
     /// <summary>
     /// Same colours as the enabled buttons at alpha 80, so disabled buttons look faded.
     /// </summary>
-    readonly static Color DisbaleDeleteColor = Color.FromArgb(80, 241, 67, 38);
-    readonly static Color DisbaleExportColor = Color.FromArgb(80, 32, 128, 222);
+    readonly static Color DisableDeleteColor = Color.FromArgb(80, 241, 67, 38);
+    readonly static Color DisableExportColor = Color.FromArgb(80, 32, 128, 222);
   }
 }

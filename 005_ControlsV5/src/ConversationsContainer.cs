@@ -77,7 +77,7 @@ namespace ControlsV5
         {
             get
             {
-                var data = null as ReadOnlyCollection<UserConversationWithTranscripts>;
+                ReadOnlyCollection<UserConversationWithTranscripts> data = null;
                 // This throws if the list is not initialized. The empty-collection fallback only
                 // covers a null UnfilteredDataCollection.
                 AssertBufferedConversationsExist(b =>
@@ -99,7 +99,7 @@ namespace ControlsV5
 
             // Default delegates let the container work before the host assigns its own, so callers
             // need no null checks.
-            GetCallLengthFunc = (tmp) => "0:00";
+            GetCallLengthFunc = _ => "0:00";
             GetProgressFunc = (state) => new ProgressReport(state, 0, -1);
             UpdateUserConversationAction = _ => { };
             GetConversationTranscriptsFunc = _ => new List<Transcript>();
@@ -157,7 +157,7 @@ namespace ControlsV5
         {
             AssertBufferedConversationsExist(b =>
             {
-                var control = b.TControlsCollection.FirstOrDefault(control1 => control1.GetData().Id == conversationId);
+                var control = b.TControlsCollection.FirstOrDefault(c => c.GetData().Id == conversationId);
                 if (control != null)
                 {
                     b.CheckTControlType(control);
@@ -189,7 +189,7 @@ namespace ControlsV5
         /// </summary>
         public UserConversationWithTranscripts GetConversationDataById(string conversationId)
         {
-            var conversation = null as UserConversationWithTranscripts;
+            UserConversationWithTranscripts conversation = null;
             AssertBufferedConversationsExist(b =>
             {
                 conversation = b.TDataCollection.FirstOrDefault(data => data.Id == conversationId);
@@ -453,20 +453,20 @@ namespace ControlsV5
             conversationControl.DisableButtons();
             conversationControl.OnGetConversationLength += GetCallLengthFunc;
             conversationControl.ConversationClick += UnselectControls;
-            conversationControl.OnConversationSet += (uniqueId, userId, pnl, isOutgoing) =>
+            conversationControl.OnConversationSet += (userName, callId, panel, isDummy) =>
             {
-                pnl.BackgroundImageLayout = ImageLayout.Zoom;
-                pnl.BackgroundImage = Resources.outgoing;
-                pnl.Refresh();
+                panel.BackgroundImageLayout = ImageLayout.Zoom;
+                panel.BackgroundImage = Resources.outgoing;
+                panel.Refresh();
             };
             conversationControl.Selected = false;
 
-            ConversationBase conversationControl2 = conversationControl;
-            conversationControl2.SetData(userConversationWithTranscripts, true);
-            conversationControl2.Dock = DockStyle.None;
-            conversationControl2.ConversationClick += UnselectControls;
-            conversationControl2.OnConversationSelect += Control_OnConversationClick;
-            return conversationControl2;
+            ConversationBase baseConversationControl = conversationControl;
+            baseConversationControl.SetData(userConversationWithTranscripts, true);
+            baseConversationControl.Dock = DockStyle.None;
+            baseConversationControl.ConversationClick += UnselectControls;
+            baseConversationControl.OnConversationSelect += Control_OnConversationClick;
+            return baseConversationControl;
         }
 
         /// <summary>

@@ -58,7 +58,7 @@ namespace ControlsV5
 
                 // A control has at most one pending element. Asking again replaces its user name
                 // and keeps its place in the queue.
-                UserIconsQueueElem queueElem = _userIconsQueue.FirstOrDefault(queueElem2 => queueElem2.Control == iconControl);
+                UserIconsQueueElem queueElem = _userIconsQueue.FirstOrDefault(elem => elem.Control == iconControl);
 
                 if (queueElem != null)
                 {
@@ -83,20 +83,20 @@ namespace ControlsV5
             // All workers share LockObj, so only one download runs at a time.
             lock (LockObj)
             {
-                string arg = args.Argument as string;
+                string url = args.Argument as string;
 
-                if (string.IsNullOrEmpty(arg))
+                if (string.IsNullOrEmpty(url))
                 {
                     args.Cancel = true;
                     return;
                 }
 
-                HttpWebRequest req = (HttpWebRequest)WebRequest.Create(arg);
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
 
-                HttpWebResponse resp;
+                HttpWebResponse response;
                 try
                 {
-                    resp = (HttpWebResponse)req.GetResponse();
+                    response = (HttpWebResponse)request.GetResponse();
                 }
                 catch (Exception e)
                 {
@@ -107,12 +107,12 @@ namespace ControlsV5
 
                 // Only 200, 301 and 302 responses whose content type starts with "image/" are
                 // decoded. Everything else cancels.
-                if ((resp.StatusCode == HttpStatusCode.OK || resp.StatusCode == HttpStatusCode.MovedPermanently || resp.StatusCode == HttpStatusCode.Found)
-                    && resp.ContentType.StartsWith("image/", StringComparison.OrdinalIgnoreCase))
+                if ((response.StatusCode == HttpStatusCode.OK || response.StatusCode == HttpStatusCode.MovedPermanently || response.StatusCode == HttpStatusCode.Found)
+                    && response.ContentType.StartsWith("image/", StringComparison.OrdinalIgnoreCase))
                 {
                     try
                     {
-                        using (var imageStream = resp.GetResponseStream())
+                        using (var imageStream = response.GetResponseStream())
                         {
                             // The image reads its stream for its whole life, so it gets a copy in
                             // memory.
@@ -130,7 +130,7 @@ namespace ControlsV5
                     }
                 }
 
-                resp.Close();
+                response.Close();
                 args.Cancel = true;
             }
         }
@@ -164,8 +164,8 @@ namespace ControlsV5
                 }
 
                 //ответ мы пытаемся преобразовать в Image, результат может быть null
-                Image asImg = args.Result as Image;
-                if (asImg != null)
+                Image image = args.Result as Image;
+                if (image != null)
                 {
                     lock (_userIconsQueue)
                     {
@@ -173,12 +173,12 @@ namespace ControlsV5
                         // throws on a duplicate key.
                         if (!_userIconsCache.ContainsKey(element.Username))
                         {
-                            _userIconsCache.Add(element.Username, asImg);
+                            _userIconsCache.Add(element.Username, image);
                         }
                     }
                 }
 
-                SetIconToControl(element, asImg);
+                SetIconToControl(element, image);
             };
             // The request address is built from the user name. A cache hit above avoids starting a
             // worker.
@@ -251,7 +251,7 @@ namespace ControlsV5
         }
         #endregion Implementation
 
-        #region Частные контрпольные вещества
+        #region Component Designer generated code
         protected override void Dispose(bool disposing)
         {
             if (disposing && (_components != null))
@@ -268,9 +268,9 @@ namespace ControlsV5
             _mainTimer = new Timer(_components) { Enabled = true, Interval = 300 };
             _mainTimer.Tick += CheckUserIconsQueue;
         }
-        #endregion Частные контрпольные вещества
+        #endregion Component Designer generated code
 
-        #region Внутренний класс
+        #region Nested class
         private class UserIconsQueueElem
         {
             private string _username;
@@ -303,9 +303,9 @@ namespace ControlsV5
                 _username = value;
             } }
         }
-        #endregion Внутренний класс
+        #endregion Nested class
 
-        #region Поля
+        #region Fields
         private static readonly object LockObj = new object();
 
         private static readonly Image NoIconImage;
@@ -314,6 +314,6 @@ namespace ControlsV5
 
         private System.ComponentModel.IContainer _components;
         private Timer _mainTimer = null;
-        #endregion Поля
+        #endregion Fields
     }
 }

@@ -16,9 +16,7 @@ namespace ControlsV5
         /// Programmatic sets therefore raise no DateFilterChanged and skip the handlers' own
         /// clamping.
         /// </summary>
-        private bool flagWorkout = false;
-        private EventHandler dateFilterChange;
-        private EventHandler hideClick;
+        private bool settingDates = false;
         private IContainer components;
         private Label dateRangeLabel;
         private DateTimePicker endDatePicker;
@@ -28,17 +26,9 @@ namespace ControlsV5
         private Panel buttonPanel;
         private Panel topLine;
 
-        public event EventHandler DateFilterChanged
-        {
-            add { dateFilterChange = (EventHandler)Delegate.Combine(dateFilterChange, value); }
-            remove { dateFilterChange = (EventHandler)Delegate.Remove(dateFilterChange, value); }
-        }
+        public event EventHandler DateFilterChanged;
 
-        public event EventHandler HideClick
-        {
-            add { hideClick = (EventHandler)Delegate.Combine(hideClick, value); }
-            remove { hideClick = (EventHandler)Delegate.Remove(hideClick, value); }
-        }
+        public event EventHandler HideClick;
 
         public DateTime EndDate { get; set; }
 
@@ -51,7 +41,7 @@ namespace ControlsV5
         /// </summary>
         public void SetStartEndDates(DateTime startDate, DateTime endDate)
         {
-            flagWorkout = true;
+            settingDates = true;
             if (startDate < startDatePicker.MinDate)
                 startDate = startDatePicker.MinDate.Date;
             if (startDate > startDatePicker.MaxDate)
@@ -69,7 +59,7 @@ namespace ControlsV5
                 endDate = startDate;
             endDatePicker.Value = endDate;
             EndDate = endDate;
-            flagWorkout = false;
+            settingDates = false;
         }
 
         public DateFilterControl()
@@ -88,47 +78,47 @@ namespace ControlsV5
         /// </summary>
         public void BtnClose_Click(object sender, EventArgs e)
         {
-            if (hideClick != null)
-                hideClick(sender, e);
+            if (HideClick != null)
+                HideClick(sender, e);
             else
                 this.Hide();
             StartDate = DefaultStartDate;
             EndDate = DefaultEndDate;
-            if (dateFilterChange == null)
+            if (DateFilterChanged == null)
                 return;
-            dateFilterChange((object)this, e);
+            DateFilterChanged(this, e);
         }
 
         private void endDatePicker_ValueChanged(object sender, EventArgs e)
         {
-            if (flagWorkout)
+            if (settingDates)
                 return;
             // The end may never come before the start, so an earlier pick snaps back to the start.
             if (endDatePicker.Value < startDatePicker.Value)
                 endDatePicker.Value = startDatePicker.Value;
             EndDate = endDatePicker.Value;
-            if (dateFilterChange == null)
+            if (DateFilterChanged == null)
                 return;
-            dateFilterChange((object)this, e);
+            DateFilterChanged(this, e);
         }
 
         private void startDatePicker_ValueChanged(object sender, EventArgs e)
         {
-            if (flagWorkout)
+            if (settingDates)
                 return;
             // Pushing the end forward raises endDatePicker_ValueChanged, which reports a change as
             // well, so StartDate is set first.
             StartDate = startDatePicker.Value;
             if (startDatePicker.Value > endDatePicker.Value)
                 endDatePicker.Value = startDatePicker.Value;
-            if (dateFilterChange == null)
+            if (DateFilterChanged == null)
                 return;
-            dateFilterChange((object)this, e);
+            DateFilterChanged(this, e);
         }
 
         private void DateFilterControl_VisibleChanged(object sender, EventArgs e)
         {
-            if (flagWorkout)
+            if (settingDates)
                 return;
             // DateTime.MinValue is these properties' unset default, so an unset date leaves the
             // picker as it is.
@@ -191,7 +181,7 @@ namespace ControlsV5
             this.startDatePicker.Size = new Size(96, 25);
             this.startDatePicker.TabIndex = 1;
             this.startDatePicker.Value = new DateTime(2014, 4, 14, 11, 44, 2, 0);
-            this.startDatePicker.ValueChanged += (EventHandler)this.startDatePicker_ValueChanged;
+            this.startDatePicker.ValueChanged += this.startDatePicker_ValueChanged;
             this.endDatePicker.CalendarForeColor = Color.FromArgb(51, 51, 51);
             this.endDatePicker.CalendarTitleForeColor = Color.FromArgb(51, 51, 51);
             this.endDatePicker.CustomFormat = "d";
@@ -204,7 +194,7 @@ namespace ControlsV5
             this.endDatePicker.Value = new DateTime(2014, 4, 14, 11, 44, 2, 0);
             this.endDatePicker.ValueChanged += new EventHandler(this.endDatePicker_ValueChanged);
             this.selectionCancelBtn.BackColor = Color.FromArgb(241, 67, 38);
-            this.selectionCancelBtn.BackgroundImage = (Image)Properties.Resources.closeIcon;
+            this.selectionCancelBtn.BackgroundImage = Properties.Resources.closeIcon;
             this.selectionCancelBtn.BackgroundImageLayout = ImageLayout.Center;
             this.selectionCancelBtn.FlatAppearance.BorderColor = Color.FromArgb(224, 224, 224);
             this.selectionCancelBtn.FlatStyle = FlatStyle.Flat;
@@ -214,7 +204,7 @@ namespace ControlsV5
             this.selectionCancelBtn.TabIndex = 3;
             this.selectionCancelBtn.UseVisualStyleBackColor = false;
             this.selectionCancelBtn.Click += new EventHandler(this.BtnClose_Click);
-            this.buttonPanel.Controls.Add((Control)this.topPanel);
+            this.buttonPanel.Controls.Add(this.topPanel);
             this.buttonPanel.Location = new Point(115, 34);
             this.buttonPanel.Name = "buttonPanel";
             this.buttonPanel.Size = new Size(25, 25);
@@ -232,12 +222,12 @@ namespace ControlsV5
             this.AutoScaleDimensions = new SizeF(6f, 13f);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.BackColor = Color.FromArgb(249, 249, 249);
-            this.Controls.Add((Control)topLine);
-            this.Controls.Add((Control)buttonPanel);
-            this.Controls.Add((Control)selectionCancelBtn);
-            this.Controls.Add((Control)endDatePicker);
-            this.Controls.Add((Control)startDatePicker);
-            this.Controls.Add((Control)dateRangeLabel);
+            this.Controls.Add(topLine);
+            this.Controls.Add(buttonPanel);
+            this.Controls.Add(selectionCancelBtn);
+            this.Controls.Add(endDatePicker);
+            this.Controls.Add(startDatePicker);
+            this.Controls.Add(dateRangeLabel);
             this.DoubleBuffered = true;
             this.Name = "DateFilterControl";
             this.Size = new Size(300, 82);

@@ -60,10 +60,9 @@ namespace ControlsV5
                 Visible = false;
             }
 
-            EventHandler sh = null;
-            sh = (c, e) =>
+            EventHandler exportHandler = (sender, e) =>
             {
-                var form = c as ExportControl;
+                var form = sender as ExportControl;
 
                 if (form == null)
                 {
@@ -72,20 +71,20 @@ namespace ControlsV5
 
                 // List order decides the winner if more than one box were checked: PDF, then Doc,
                 // then plain text.
-                var checkBox = _textCheckBoxList.FirstOrDefault(c0 => c0.Checked);
+                var checkBox = _textCheckBoxList.FirstOrDefault(box => box.Checked);
                 // A box whose Tag is not a TextExport yields None.
                 TextExportMode = (checkBox != null && checkBox.Tag is TextExport)
                     ? (TextExport) checkBox.Tag
                     : TextExport.None;
 
-                var audio = _audioCheckBoxList.FirstOrDefault(c0 => c0.Checked);
+                var audio = _audioCheckBoxList.FirstOrDefault(box => box.Checked);
                 AudioExportMode = (audio != null && audio.Tag is AudioExport)
                     ? (AudioExport) audio.Tag
                     : AudioExport.None;
 
                 form.DialogResult = DialogResult.OK;
             };
-            OnExport += sh;
+            OnExport += exportHandler;
 
             // Clicking the export icon panel cancels and closes the dialog.
             pnlExportBtn.Click += CancelClick;
@@ -117,8 +116,8 @@ namespace ControlsV5
             // Non-CheckBox senders are ignored.
             if (!(sender is CheckBox)) return;
 
-            var temp = sender as CheckBox;
-            temp.BackColor = temp.Checked ? LightGreen : Color.White;
+            var checkBox = sender as CheckBox;
+            checkBox.BackColor = checkBox.Checked ? LightGreen : Color.White;
         }
 
         #region Checkbox click
@@ -129,11 +128,11 @@ namespace ControlsV5
         /// </summary>
         private void TextCheck(object sender, EventArgs e)
         {
-            var temp = (CheckBox) sender;
+            var checkBox = (CheckBox) sender;
 
-            var chkAll0 = new List<CheckBox>(_textCheckBoxList.ToArray());
-            chkAll0.Remove(temp);
-            foreach (var c in chkAll0)
+            var otherBoxes = new List<CheckBox>(_textCheckBoxList.ToArray());
+            otherBoxes.Remove(checkBox);
+            foreach (var c in otherBoxes)
             {
                 // Unhook events so that we don't get a loop of correction
                 c.CheckedChanged -= TextCheck;
@@ -148,11 +147,11 @@ namespace ControlsV5
 
         private void AudioCheck(object sender, EventArgs e)
         {
-            var temp = (CheckBox) sender;
+            var checkBox = (CheckBox) sender;
 
-            var chkAll0 = new List<CheckBox>(_audioCheckBoxList.ToArray());
-            chkAll0.Remove(temp);
-            foreach (var c in chkAll0)
+            var otherBoxes = new List<CheckBox>(_audioCheckBoxList.ToArray());
+            otherBoxes.Remove(checkBox);
+            foreach (var c in otherBoxes)
             {
                 // Unhook events so that we don't get a loop of correction
                 c.CheckedChanged -= AudioCheck;

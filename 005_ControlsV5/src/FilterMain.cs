@@ -63,10 +63,10 @@ namespace ControlsV5
             this.panelDivisionLine = new Panel();
             this.panel1.SuspendLayout();
             this.SuspendLayout();
-            this.panel1.Controls.Add((Control)this.checkBoxTag);
-            this.panel1.Controls.Add((Control)this.checkBoxContact);
-            this.panel1.Controls.Add((Control)this.checkBoxDate);
-            this.panel1.Controls.Add((Control)this.filterLabel);
+            this.panel1.Controls.Add(this.checkBoxTag);
+            this.panel1.Controls.Add(this.checkBoxContact);
+            this.panel1.Controls.Add(this.checkBoxDate);
+            this.panel1.Controls.Add(this.filterLabel);
             this.panel1.Dock = DockStyle.Bottom;
             this.panel1.Location = new Point(0, 7);
             this.panel1.Name = "panel1";
@@ -80,7 +80,7 @@ namespace ControlsV5
             this.checkBoxTag.FlatStyle = FlatStyle.Flat;
             this.checkBoxTag.Font = new Font("Microsoft Sans Serif", 12f, FontStyle.Regular, GraphicsUnit.Point, (byte)204);
             this.checkBoxTag.ForeColor = Color.White;
-            this.checkBoxTag.Image = (Image)Properties.Resources.tagsIcon;
+            this.checkBoxTag.Image = Properties.Resources.tagsIcon;
             this.checkBoxTag.Location = new Point(223, 27);
             this.checkBoxTag.Name = "checkBoxTag";
             this.checkBoxTag.Size = new Size(57, 30);
@@ -135,8 +135,8 @@ namespace ControlsV5
             this.AutoScaleDimensions = new SizeF(6f, 13f);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.BackColor = Color.FromArgb(249, 249, 249);
-            this.Controls.Add((Control)this.panel1);
-            this.Controls.Add((Control)this.panelDivisionLine);
+            this.Controls.Add(this.panel1);
+            this.Controls.Add(this.panelDivisionLine);
             this.DoubleBuffered = true;
             this.Name = "FilterMain";
             this.Padding = new Padding(0, 5, 0, 5);

@@ -56,7 +56,7 @@ namespace ControlsV5
         private void InitializeComponent()
         {
             this.checkLanguage = new System.Windows.Forms.CheckBox();
-            this.lalbelDesrciption = new System.Windows.Forms.Label();
+            this.labelDescription = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
             // checkLanguage
@@ -73,23 +73,23 @@ namespace ControlsV5
             this.checkLanguage.UseVisualStyleBackColor = true;
             this.checkLanguage.CheckedChanged += new System.EventHandler(this.checkLanguage_CheckedChanged);
             // 
-            // lalbelDesrciption
+            // labelDescription
             // 
-            this.lalbelDesrciption.Dock = System.Windows.Forms.DockStyle.Left;
-            this.lalbelDesrciption.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(153)))), ((int)(((byte)(153)))));
-            this.lalbelDesrciption.Location = new System.Drawing.Point(81, 0);
-            this.lalbelDesrciption.Margin = new System.Windows.Forms.Padding(0);
-            this.lalbelDesrciption.Name = Utils.DecryptString(@"lrmSKSYXIYkEI3764E02" );
-            this.lalbelDesrciption.Size = new System.Drawing.Size(123, 25);
-            this.lalbelDesrciption.TabIndex = 1;
-            this.lalbelDesrciption.Text = "Описание вопроса";
-            this.lalbelDesrciption.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.labelDescription.Dock = System.Windows.Forms.DockStyle.Left;
+            this.labelDescription.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(153)))), ((int)(((byte)(153)))), ((int)(((byte)(153)))));
+            this.labelDescription.Location = new System.Drawing.Point(81, 0);
+            this.labelDescription.Margin = new System.Windows.Forms.Padding(0);
+            this.labelDescription.Name = Utils.DecryptString(@"lrmSKSYXIYkEI3764E02" );
+            this.labelDescription.Size = new System.Drawing.Size(123, 25);
+            this.labelDescription.TabIndex = 1;
+            this.labelDescription.Text = "Описание вопроса";
+            this.labelDescription.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
             // LanguageItem
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(7F, 17F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.Controls.Add(this.lalbelDesrciption);
+            this.Controls.Add(this.labelDescription);
             this.Controls.Add(this.checkLanguage);
             this.DoubleBuffered = true;
             this.Font = new System.Drawing.Font( Utils.DecryptString( @"tcadRa4vvtlEKoiii9CT" ), 10F, System.Drawing.FontStyle.Regular );
@@ -109,6 +109,6 @@ namespace ControlsV5
         /// </summary>
         private System.ComponentModel.IContainer components = null;
         public System.Windows.Forms.CheckBox checkLanguage;
-        public System.Windows.Forms.Label lalbelDesrciption;
+        public System.Windows.Forms.Label labelDescription;
     }
 }

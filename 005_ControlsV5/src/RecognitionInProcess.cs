@@ -11,7 +11,7 @@ namespace ControlsV5
     {
         private readonly double _fullWidth;
         private readonly bool _isCall;
-        private int _Percent;
+        private int _percent;
         private EventHandler _onRecognitionCompleted;
         private EventHandler _onCancelRecognitionClicked;
         private GetUserImage _onConversationSet;
@@ -83,8 +83,8 @@ namespace ControlsV5
 
         public int Percent
         {
-            get => _Percent;
-            set => _Percent = value;
+            get => _percent;
+            set => _percent = value;
         }
 
         public void SetPercent(int percent)

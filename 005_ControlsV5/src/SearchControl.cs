@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using ControlsV5;
 
 namespace ControlsV5
 {
@@ -19,7 +18,7 @@ namespace ControlsV5
         string defaultSearchText;
         string searchPhrase;
 
-        #region COnstructor(s)
+        #region Constructor(s)
 
         public SearchControl()
         {
@@ -30,7 +29,7 @@ namespace ControlsV5
             // placeholder.
             textBox1.Text = Properties.Settings.Default.SearchText;
         }
-        #endregion COnstructor(s)
+        #endregion Constructor(s)
 
         /// <summary>
         /// Get/Set the default search phrase.
@@ -85,7 +84,7 @@ namespace ControlsV5
         }
         #endregion 
 
-        void panel2_Click(object c, EventArgs e)
+        void panel2_Click(object sender, EventArgs e)
         {
             // This acts only while the placeholder is shown, so clicks during editing never wipe
             // typed text.
@@ -113,7 +112,7 @@ namespace ControlsV5
             }
         }
 
-        void panel1_Click(object c, EventArgs e)
+        void panel1_Click(object sender, EventArgs e)
         {
             // The signal back colour of panel4 doubles as the "editing" flag. The clear button
             // acts only while it is set, so clicks on the placeholder state do nothing.
@@ -127,7 +126,7 @@ namespace ControlsV5
             }
         }
 
-        void textBox1_Leave(object c, EventArgs e)
+        void textBox1_Leave(object sender, EventArgs e)
         {
             // This acts only when the box was left empty. Typed text keeps the highlight and the
             // active clear image.
@@ -159,12 +158,12 @@ namespace ControlsV5
         /// <summary>
         /// Fires SearchChanged event
         /// </summary>
-        void textBox1_TextChanged(object c, EventArgs e)
+        void textBox1_TextChanged(object sender, EventArgs e)
         {
             // SearchPhrase holds the raw text, including the placeholder whenever it is displayed,
             // unlike SearchText.
             SearchPhrase = textBox1.Text;
-            if (this.SearchChanged != null) SearchChanged(c, e);
+            if (this.SearchChanged != null) SearchChanged(sender, e);
         }
 
         public string SearchPhrase
@@ -173,7 +172,7 @@ namespace ControlsV5
             set { searchPhrase = value; }
         }
 
-        void label1_MouseEnter(object c, EventArgs e)
+        void label1_MouseEnter(object sender, EventArgs e)
         {
             // Hover images swap only in the editing state, so the inactive image stays while the
             // placeholder shows.
@@ -183,7 +182,7 @@ namespace ControlsV5
             }
         }
 
-        void label1_MouseLeave(object c, EventArgs e)
+        void label1_MouseLeave(object sender, EventArgs e)
         {
             if (panel4.BackColor == _SignalColor)
             {
@@ -193,7 +192,7 @@ namespace ControlsV5
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (components != default(IContainer)))
+            if (disposing && (components != null))
             {
                 components.Dispose();
             }

@@ -14,7 +14,7 @@ namespace ControlsV5
     {
         private List<TrackbarCue> _cues;
         private EventHandler _clicked;
-        private BufferedScrollableControl<TranscriptInControl, TranscriptControl> _trControl;
+        private BufferedScrollableControl<TranscriptInControl, TranscriptControl> _bufferedTranscripts;
         public event EventHandler ReRecognizeEvent;
         private IContainer components;
         private Label _emptyMessageLabel;
@@ -44,7 +44,7 @@ namespace ControlsV5
             {
                 _cues = value;
                 if (_cues != null)
-                    _cues.Sort((c, e) => (int) (c.Starting - e.Starting).TotalMilliseconds);
+                    _cues.Sort((first, second) => (int) (first.Starting - second.Starting).TotalMilliseconds);
             }
         }
 
@@ -82,9 +82,7 @@ namespace ControlsV5
                 _clicked = value;
                 RunOnTranscriptControls((bufferedTranscripts) =>
                 {
-                    var allTransriptInControl = bufferedTranscripts.TControlsCollection;
-
-                    foreach (var transcriptInControl in allTransriptInControl)
+                    foreach (var transcriptInControl in bufferedTranscripts.TControlsCollection)
                     {
                         transcriptInControl.TranscriptClicked = _clicked;
                     }
@@ -136,8 +134,8 @@ namespace ControlsV5
             // these without null checks.
             ScrolledAction = delegate { };
             TranscriptClick += SelectTranscript;
-            VoidAfterHeightChanged();
-            TranscriptContainerPanel.SizeChanged += delegate { VoidAfterHeightChanged(); };
+            AfterHeightChanged();
+            TranscriptContainerPanel.SizeChanged += delegate { AfterHeightChanged(); };
             ReRecognizeEvent += delegate { };
         }
 
@@ -156,11 +154,11 @@ namespace ControlsV5
 
         private void RunOnTranscriptControls(Action<BufferedScrollableControl<TranscriptInControl, TranscriptControl>> action)
         {
-            // _trControl is null until ShowTranscripts runs, and stays disposed after
+            // _bufferedTranscripts is null until ShowTranscripts runs, and stays disposed after
             // RemoveTranscripts. Every call through here is then a no-op.
-            if ((_trControl != null) && !_trControl.IsDisposed)
+            if ((_bufferedTranscripts != null) && !_bufferedTranscripts.IsDisposed)
             {
-                action(_trControl);
+                action(_bufferedTranscripts);
             }
         }
 
@@ -177,7 +175,7 @@ namespace ControlsV5
 
         private void ResetPositionOnScreenResized(object sender, EventArgs e)
         {
-            VoidAfterHeightChanged();
+            AfterHeightChanged();
         }
 
         public void RefreshPlayerSelection()
@@ -188,15 +186,15 @@ namespace ControlsV5
                 // height). With maximum 900, height 100 and current 450, the result is 0.45 to
                 // 0.55. Both ends are clamped to [0, 1] before being reported.
                 double scrollBarFullMaxPosition = bufferedTranscripts.ScrollbarMaximumValue + bufferedTranscripts.Height;
-                var scrollPercetage = bufferedTranscripts.ScrollbarCurrentValue / scrollBarFullMaxPosition;
-                var endSrollPercetage = (bufferedTranscripts.ScrollbarCurrentValue + bufferedTranscripts.Height) /
+                var scrollPercentage = bufferedTranscripts.ScrollbarCurrentValue / scrollBarFullMaxPosition;
+                var endScrollPercentage = (bufferedTranscripts.ScrollbarCurrentValue + bufferedTranscripts.Height) /
                                         scrollBarFullMaxPosition;
 
-                scrollPercetage = Math.Max(0, scrollPercetage);
-                scrollPercetage = Math.Min(1, scrollPercetage);
-                endSrollPercetage = Math.Max(0, endSrollPercetage);
-                endSrollPercetage = Math.Min(1, endSrollPercetage);
-                ScrolledAction(scrollPercetage, endSrollPercetage);
+                scrollPercentage = Math.Max(0, scrollPercentage);
+                scrollPercentage = Math.Min(1, scrollPercentage);
+                endScrollPercentage = Math.Max(0, endScrollPercentage);
+                endScrollPercentage = Math.Min(1, endScrollPercentage);
+                ScrolledAction(scrollPercentage, endScrollPercentage);
             });
         }
 
@@ -248,8 +246,7 @@ namespace ControlsV5
                 }
 
                 bufferedTranscripts.ScrollToPixelOffset(searchResult);
-                var transcriptToHighLight = bufferedTranscripts.TControlsCollection;
-                foreach (var controlToHighlight in transcriptToHighLight)
+                foreach (var controlToHighlight in bufferedTranscripts.TControlsCollection)
                 {
                     controlToHighlight.HighLightText(searchPhrase, highlightColor);
                 }
@@ -322,8 +319,8 @@ namespace ControlsV5
                 // Sorts the caller's list in place.
                 transcripts.Sort(CompareTranscriptRows);
                 // A row counts as the current user's only when the username matches exactly.
-                var transcriptInControl = transcripts.ConvertAll(c => new TranscriptInControl(c, c.username == currentUserName));
-                _trControl = new BufferedScrollableControl<TranscriptInControl, TranscriptControl>(transcriptInControl,
+                var transcriptsInControl = transcripts.ConvertAll(c => new TranscriptInControl(c, c.username == currentUserName));
+                _bufferedTranscripts = new BufferedScrollableControl<TranscriptInControl, TranscriptControl>(transcriptsInControl,
                     c =>
                     {
                         var transcriptControl = new TranscriptControl
@@ -333,16 +330,16 @@ namespace ControlsV5
                             Transcript = c
                         };
                         // Focus moves to a row on hover, without a click.
-                        transcriptControl.MouseEnter += tabDropOnEnter;
+                        transcriptControl.MouseEnter += FocusOnMouseEnter;
                         return transcriptControl;
                     },
                     TranscriptContainerPanel.Width,
                     TranscriptContainerPanel.Height);
-                _trControl.Scroll += OnTranscriptsScroll;
+                _bufferedTranscripts.Scroll += OnTranscriptsScroll;
                 // Highlights are reapplied whenever the buffered control swaps data into its row
                 // controls. This works only while SearchPhrase is non-empty.
-                _trControl.TControlsTDataChanged += UpdateAfterSearch;
-                TranscriptContainerPanel.Controls.Add(_trControl);
+                _bufferedTranscripts.TControlsTDataChanged += UpdateAfterSearch;
+                TranscriptContainerPanel.Controls.Add(_bufferedTranscripts);
                 ResetSearch();
             }
             finally
@@ -356,18 +353,18 @@ namespace ControlsV5
             RunOnTranscriptControls(bufferedTranscripts => bufferedTranscripts.UpdateTControlsHeight());
         }
 
-        private static int CompareTranscriptRows(Transcript c, Transcript e)
+        private static int CompareTranscriptRows(Transcript first, Transcript second)
         {
             // Orders by time. When times are equal, the row whose username sorts later comes
             // first, and rows of the same user are equal.
-            var num = (int) (c.time - e.time).TotalMilliseconds;
-            if (num != 0)
-                return num;
-            if (c.username == e.username)
+            var difference = (int) (first.time - second.time).TotalMilliseconds;
+            if (difference != 0)
+                return difference;
+            if (first.username == second.username)
                 return 0;
-            var list = new List<string> { c.username, e.username };
+            var list = new List<string> { first.username, second.username };
             list.Sort();
-            return list[0] != c.username ? -1 : 1;
+            return list[0] != first.username ? -1 : 1;
         }
 
         private void UpdateAfterSearch()
@@ -387,7 +384,7 @@ namespace ControlsV5
             });
         }
 
-        private void VoidAfterHeightChanged()
+        private void AfterHeightChanged()
         {
             RunOnTranscriptControls((bufferedTranscripts) =>
             {
@@ -399,12 +396,12 @@ namespace ControlsV5
 
         public void SelectTranscript(object sender, EventArgs args)
         {
-            var c = sender as TranscriptControl;
-            if (c == null)
+            var control = sender as TranscriptControl;
+            if (control == null)
                 return;
             try
             {
-                var sourceData = c.GetData();
+                var sourceData = control.GetData();
                 // Clicking the row that is already selected does nothing.
                 if (sourceData.Equals(LastTranscriptInControl))
                     return;
@@ -416,7 +413,7 @@ namespace ControlsV5
                         transcriptControl.Selected = false;
                     }
                 });
-                c.Selected = true;
+                control.Selected = true;
                 LastTranscriptInControl = sourceData;
             }
             catch (Exception)
@@ -449,10 +446,10 @@ namespace ControlsV5
 
             RunOnTranscriptControls(delegate(BufferedScrollableControl<TranscriptInControl, TranscriptControl> bufferedTranscripts)
             {
-                var selectedSuccesfuly = bufferedTranscripts.SelectAndScrollIntoView(toHighlightData);
+                var selected = bufferedTranscripts.SelectAndScrollIntoView(toHighlightData);
                 // Remember the row only when selection succeeded, so the next position update
                 // tries again.
-                if (selectedSuccesfuly)
+                if (selected)
                 {
                     LastTranscriptInControl = toHighlightData;
                 }
@@ -484,12 +481,12 @@ namespace ControlsV5
             { _languageBox.SelectedItem = language; }
         }
 
-        private void tabDropOnEnter(object sender, EventArgs e)
+        private void FocusOnMouseEnter(object sender, EventArgs e)
         {
-            var ctrl = sender as Control;
-            if (ctrl == null)
+            var control = sender as Control;
+            if (control == null)
                 return;
-            ctrl.Focus();
+            control.Focus();
         }
 
         protected override void Dispose(bool disposing)
