@@ -23,7 +23,7 @@ namespace DualAudioPlayer
             // it below.
             PlaybackStopped += () => { };
         }
-        public void LoadFiles(string c, string o)
+        public void LoadFiles(string firstFile, string secondFile)
         {
             // The previous pair is halted and released before the slots are replaced.
             Close();
@@ -31,7 +31,7 @@ namespace DualAudioPlayer
 
             for (int index = 0; index < 2; index++)
             {
-                string source = (index == 0) ? c : o;
+                string source = (index == 0) ? firstFile : secondFile;
 
                 // A missing file leaves its slot null, and every other method skips null slots, so
                 // the other track still plays alone.
@@ -57,14 +57,14 @@ namespace DualAudioPlayer
                 }
             }
         }
-        public void LoadStreams(MemoryStream c, MemoryStream o)
+        public void LoadStreams(MemoryStream firstStream, MemoryStream secondStream)
         {
             Close();
             length = new TimeSpan(0);
 
             for (int index = 0; index < 2; index++)
             {
-                MemoryStream source = (index == 0) ? c : o;
+                MemoryStream source = (index == 0) ? firstStream : secondStream;
 
                 // A null or empty stream counts as no track, like a missing file.
                 if (source == null || source.Length == 0)
@@ -113,8 +113,7 @@ namespace DualAudioPlayer
         }
         public void Play()
         {
-            WaveOut[] waveOuts = outputs;
-            foreach (WaveOut output in waveOuts.Where(t => t != null))
+            foreach (WaveOut output in outputs.Where(t => t != null))
             {
                 output.Play();
             }
@@ -123,9 +122,8 @@ namespace DualAudioPlayer
         }
         public void Pause()
         {
-            WaveOut[] waveOuts = outputs;
             // Only playing outputs are paused, so an idle output is left as it is.
-            foreach (WaveOut output in waveOuts.Where(t => t != null && t.PlaybackState == PlaybackState.Playing))
+            foreach (WaveOut output in outputs.Where(t => t != null && t.PlaybackState == PlaybackState.Playing))
             {
                 output.Pause();
             }
@@ -136,16 +134,16 @@ namespace DualAudioPlayer
         {
             // Outputs are paused rather than stopped, keeping them initialised so Play can start
             // again from the rewound readers.
-            foreach (WaveOut t in outputs.Where(c => c != null && c.PlaybackState == PlaybackState.Playing))
+            foreach (WaveOut output in outputs.Where(t => t != null && t.PlaybackState == PlaybackState.Playing))
             {
-                t.Pause();
+                output.Pause();
             }
 
             // Rewinding every reader keeps both tracks at zero together, which Position then
             // reports.
-            foreach (Mp3FileReader t in readers.Where(c => c != null))
+            foreach (Mp3FileReader reader in readers.Where(t => t != null))
             {
-                t.CurrentTime = new TimeSpan(0);
+                reader.CurrentTime = new TimeSpan(0);
             }
 
             State = PlayerState.Stopped;
@@ -183,20 +181,20 @@ namespace DualAudioPlayer
 
             // Seeks and rewinds move both tracks together; the one further on is read, so the
             // position keeps going after the shorter track has ended.
-            Mp3FileReader t = readers.Where(c => c != null).OrderByDescending(c => c.CurrentTime).FirstOrDefault();
-            if (t == null)
+            Mp3FileReader furthest = readers.Where(t => t != null).OrderByDescending(t => t.CurrentTime).FirstOrDefault();
+            if (furthest == null)
             {
                 return;
             }
 
-            position = t.CurrentTime;
+            position = furthest.CurrentTime;
         }
-        private void SeekAll(TimeSpan c)
+        private void SeekAll(TimeSpan time)
         {
             var activeReaders = readers.Where(t => t != null);
             foreach (Mp3FileReader reader in activeReaders)
             {
-                reader.CurrentTime = c;
+                reader.CurrentTime = time;
             }
         }
         public TimeSpan Length

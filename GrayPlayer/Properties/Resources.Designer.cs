@@ -26,11 +26,9 @@ namespace GrayPlayer.Properties
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get
 			{
-				bool flag = object.ReferenceEquals(resourceMan, null);
-				if (flag)
+				if (object.ReferenceEquals(resourceMan, null))
 				{
-					ResourceManager resourceManager = new ResourceManager("GrayPlayer.Properties.Resources", typeof(Resources).Assembly);
-					resourceMan = resourceManager;
+					resourceMan = new ResourceManager("GrayPlayer.Properties.Resources", typeof(Resources).Assembly);
 				}
 				return resourceMan;
 			}
@@ -55,24 +53,21 @@ namespace GrayPlayer.Properties
 		[SpecialName]
 		internal static Bitmap GetImage1()
 		{
-			object @object = ResourceManager.GetObject(Strings.StringTable.O6OWZy0xSm(306), resourceCulture);
-			return (Bitmap)@object;
+			return (Bitmap)ResourceManager.GetObject(Strings.StringTable.O6OWZy0xSm(306), resourceCulture);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
 		internal static Bitmap GetImage2()
 		{
-			object @object = ResourceManager.GetObject(Strings.StringTable.O6OWZy0xSm(332), resourceCulture);
-			return (Bitmap)@object;
+			return (Bitmap)ResourceManager.GetObject(Strings.StringTable.O6OWZy0xSm(332), resourceCulture);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		[SpecialName]
 		internal static Bitmap GetImage3()
 		{
-			object @object = ResourceManager.GetObject(Strings.StringTable.O6OWZy0xSm(356), resourceCulture);
-			return (Bitmap)@object;
+			return (Bitmap)ResourceManager.GetObject(Strings.StringTable.O6OWZy0xSm(356), resourceCulture);
 		}
 	}
 }

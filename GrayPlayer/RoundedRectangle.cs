@@ -24,65 +24,65 @@ namespace GrayPlayer
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static GraphicsPath Create(int x, int y, int width, int height, int radius, RectangleCorners corners)
 		{
-			int num = x + width;
-			int num2 = y + height;
-			int num3 = num - radius;
-			int num4 = num2 - radius;
-			int num5 = x + radius;
-			int num6 = y + radius;
-			int num7 = radius * 2;
-			int x2 = num - num7;
-			int y2 = num2 - num7;
+			int right = x + width;
+			int bottom = y + height;
+			int innerRight = right - radius;
+			int innerBottom = bottom - radius;
+			int innerLeft = x + radius;
+			int innerTop = y + radius;
+			int diameter = radius * 2;
+			int arcLeft = right - diameter;
+			int arcTop = bottom - diameter;
 			GraphicsPath graphicsPath = new GraphicsPath();
 			graphicsPath.StartFigure();
 			if ((corners & RectangleCorners.TopLeft) == RectangleCorners.TopLeft)
 			{
-				graphicsPath.AddArc(x, y, num7, num7, 180f, 90f);
+				graphicsPath.AddArc(x, y, diameter, diameter, 180f, 90f);
 			}
 			else
 			{
-				graphicsPath.AddLine(x, num6, x, y);
-				graphicsPath.AddLine(x, y, num5, y);
+				graphicsPath.AddLine(x, innerTop, x, y);
+				graphicsPath.AddLine(x, y, innerLeft, y);
 			}
-			graphicsPath.AddLine(num5, y, num3, y);
+			graphicsPath.AddLine(innerLeft, y, innerRight, y);
 			if ((corners & RectangleCorners.TopRight) == RectangleCorners.TopRight)
 			{
-				graphicsPath.AddArc(x2, y, num7, num7, 270f, 90f);
+				graphicsPath.AddArc(arcLeft, y, diameter, diameter, 270f, 90f);
 			}
 			else
 			{
-				graphicsPath.AddLine(num3, y, num, y);
-				graphicsPath.AddLine(num, y, num, num6);
+				graphicsPath.AddLine(innerRight, y, right, y);
+				graphicsPath.AddLine(right, y, right, innerTop);
 			}
-			graphicsPath.AddLine(num, num6, num, num4);
+			graphicsPath.AddLine(right, innerTop, right, innerBottom);
 			if ((corners & RectangleCorners.BottomRight) == RectangleCorners.BottomRight)
 			{
-				graphicsPath.AddArc(x2, y2, num7, num7, 0f, 90f);
+				graphicsPath.AddArc(arcLeft, arcTop, diameter, diameter, 0f, 90f);
 			}
 			else
 			{
-				graphicsPath.AddLine(num, num4, num, num2);
-				graphicsPath.AddLine(num, num2, num3, num2);
+				graphicsPath.AddLine(right, innerBottom, right, bottom);
+				graphicsPath.AddLine(right, bottom, innerRight, bottom);
 			}
-			graphicsPath.AddLine(num3, num2, num5, num2);
+			graphicsPath.AddLine(innerRight, bottom, innerLeft, bottom);
 			if ((corners & RectangleCorners.BottomLeft) == RectangleCorners.BottomLeft)
 			{
-				graphicsPath.AddArc(x, y2, num7, num7, 90f, 90f);
+				graphicsPath.AddArc(x, arcTop, diameter, diameter, 90f, 90f);
 			}
 			else
 			{
-				graphicsPath.AddLine(num5, num2, x, num2);
-				graphicsPath.AddLine(x, num2, x, num4);
+				graphicsPath.AddLine(innerLeft, bottom, x, bottom);
+				graphicsPath.AddLine(x, bottom, x, innerBottom);
 			}
-			graphicsPath.AddLine(x, num4, x, num6);
+			graphicsPath.AddLine(x, innerBottom, x, innerTop);
 			graphicsPath.CloseFigure();
 			return graphicsPath;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static GraphicsPath Create(Rectangle rect, int radius, RectangleCorners c)
+		public static GraphicsPath Create(Rectangle rect, int radius, RectangleCorners corners)
 		{
-			return Create(rect.X, rect.Y, rect.Width, rect.Height, radius, c);
+			return Create(rect.X, rect.Y, rect.Width, rect.Height, radius, corners);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
