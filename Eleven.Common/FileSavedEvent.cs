@@ -1,5 +1,3 @@
-using Eleven.Common;
-
 namespace Eleven.Common
 {
     /// <summary>
