@@ -11,7 +11,7 @@ namespace Tests
         {
             string home = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             var environment = new Dictionary<string, string> { { "XDG_CONFIG_HOME", home } };
-            string exe = Path.Combine(StubProcess.Root, "008_UninstallTracker", "bin", "Debug", "net48", "UninstallTracker.exe");
+            string exe = Path.Combine(StubProcess.Root, "UninstallTracker", "bin", "Debug", "net48", "UninstallTracker.exe");
             using (var stub = new StubProcess("TrackingStub", 8091))
             {
                 for (int run = 0; run < 2; run++)
