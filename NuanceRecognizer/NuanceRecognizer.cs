@@ -12,7 +12,7 @@ namespace NuanceRecognizer
     public static class NuanceRecognizer
     {
         // Client Configuration
-        private const int MaxTimeout = 40000;       //maximum Timout in milliseconds
+        private const int MaxTimeout = 40000;       //maximum Timeout in milliseconds
 
         // Server Configuration
         private static readonly string Host = System.Configuration.ConfigurationManager.AppSettings["NuanceHost"] ?? "https://dictation.nuancemobility.net:443";
@@ -38,12 +38,12 @@ namespace NuanceRecognizer
                 foreach (byte b in GetHash(inputString))
                     sb.Append(b.ToString("X2"));
 
-                var res = sb.ToString();
+                var hash = sb.ToString();
                 // SHA-1 gives 20 bytes, which is 40 hex digits, so this always cuts the id to its
                 // first 39 characters.
-                if (res.Length >= 40)
-                    res = res.Substring(0, 39);
-                return res;
+                if (hash.Length >= 40)
+                    hash = hash.Substring(0, 39);
+                return hash;
             }
             catch (Exception exc)
             {
@@ -67,8 +67,8 @@ namespace NuanceRecognizer
                 return new RecognitionResults(RecognitionStatus.UnrecoverableError, "Unable to recognize - file does not exist");
             }
 
-            var speaker_id = GetHashString(speaker);
-            Trace.WriteLine("Hash: " + speaker_id);
+            var speakerId = GetHashString(speaker);
+            Trace.WriteLine("Hash: " + speakerId);
 
             HttpWebRequest request;
             try
@@ -77,7 +77,7 @@ namespace NuanceRecognizer
                 var uri = new Uri(Host);
                 // The path is resolved against the host, so the id and app credentials travel in
                 // the query string.
-                uri = new Uri(uri, string.Format(UploadURL, AppId, AppKey, speaker_id));
+                uri = new Uri(uri, string.Format(UploadURL, AppId, AppKey, speakerId));
 
                 //create the request
                 request = (HttpWebRequest)WebRequest.Create(uri);
@@ -115,7 +115,7 @@ namespace NuanceRecognizer
                     // The body length is fixed before the stream is opened, so it must equal the
                     // bytes written below.
                     request.ContentLength = reader.Length;
-                    data = new Byte[reader.Length];
+                    data = new byte[reader.Length];
                     reader.Read(data, 0, (int)reader.Length);
                 }
 
@@ -174,8 +174,8 @@ namespace NuanceRecognizer
                             {
                                 // Surrounding line breaks and spaces are stripped, so the caller
                                 // gets only the recognised words.
-                                var res = reader.ReadToEnd().Trim(new[] { '\r', '\n', ' ' });
-                                recognitionResults = new RecognitionResults(RecognitionStatus.Ok, res);
+                                var text = reader.ReadToEnd().Trim(new[] { '\r', '\n', ' ' });
+                                recognitionResults = new RecognitionResults(RecognitionStatus.Ok, text);
                             }
                         }
                     }
@@ -216,5 +216,5 @@ namespace NuanceRecognizer
             return Recognize(fileName, "anonymous", language, null, sampleRate);
         }
 
-    };
+    }
 }
