@@ -15,15 +15,15 @@ namespace DelegateBinding {
             // The argument is a row number; adding 0x02000000 turns it into a TypeDef metadata
             // token, e.g. 5 becomes 0x02000005.
             System.Type typeToLink = CurrentModule.ResolveType((0x02000000 + typemdt));
-            System.Reflection.FieldInfo[] fi = typeToLink.GetFields();
-            for (int i = 0; (i < fi.Length); i = (i + 1)) {
-                System.Reflection.FieldInfo tmp = fi[i];
+            System.Reflection.FieldInfo[] fields = typeToLink.GetFields();
+            for (int i = 0; (i < fields.Length); i = (i + 1)) {
+                System.Reflection.FieldInfo field = fields[i];
                 // Each field's token, offset by 0x06000000, is resolved as a MethodDef token, so
                 // field and method row numbers must line up.
-                MethodInfo info = ((MethodInfo)(CurrentModule.ResolveMethod((0x06000000 + tmp.MetadataToken))));
+                MethodInfo info = ((MethodInfo)(CurrentModule.ResolveMethod((0x06000000 + field.MetadataToken))));
                 // Fields are set with a null target, so they must be static and of the delegate
                 // type typeToLink.
-                tmp.SetValue(null, System.Delegate.CreateDelegate(typeToLink, info));
+                field.SetValue(null, System.Delegate.CreateDelegate(typeToLink, info));
             }
         }
         

@@ -42,7 +42,7 @@ internal sealed partial class CyvotraEventSink : CYVOTRA4COMLib._ICyvotraEvents_
         // connectionPoint then stays null and the list is not created, so the failing add records
         // nothing and the next add tries the lookup again.
         this.connectionPointContainer.FindConnectionPoint(ref riid, out ppCP);
-        this.connectionPoint = (IConnectionPoint) ppCP;
+        this.connectionPoint = ppCP;
         // A fresh list each time Init runs. The remove that clears connectionPoint also clears the
         // list, so the two are always rebuilt together.
         this.sinkHelpers = new ArrayList();
