@@ -60,7 +60,7 @@ namespace ControlsV5
             this.labelFullName.TabIndex = 1;
             this.labelFullName.Text = "ListedUser";
             this.labelFullName.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.labelFullName.TextChanged += new System.EventHandler(this.Label1_TextChanged);
+            this.labelFullName.TextChanged += new System.EventHandler(this.NameLabel_TextChanged);
             // 
             // labelCyvotraName
             // 
@@ -74,7 +74,7 @@ namespace ControlsV5
             this.labelCyvotraName.TabIndex = 2;
             this.labelCyvotraName.Text = "|| USERNAME";
             this.labelCyvotraName.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.labelCyvotraName.TextChanged += new System.EventHandler(this.Label1_TextChanged);
+            this.labelCyvotraName.TextChanged += new System.EventHandler(this.NameLabel_TextChanged);
             // 
             // RemoveUserFromList
             // 

@@ -10,7 +10,7 @@ namespace ControlsV5
             InitializeComponent();
         }
 
-        private void Label1_TextChanged(object sender, System.EventArgs e)
+        private void NameLabel_TextChanged(object sender, System.EventArgs e)
         {
             SuspendLayout();
             var label = sender as Label;

@@ -9,12 +9,12 @@ namespace ControlsV5
     {
         static readonly Color _SignalColor = Color.FromArgb(0xFF, 242, 217);
         IContainer components;
-        Panel panel2;
-        TextBox textBox1;
-        Panel panel4;
-        Panel panel7;
-        Panel panel8;
-        Panel panel6;
+        Panel searchIconPanel;
+        TextBox searchTextBox;
+        Panel searchBoxPanel;
+        Panel bottomSpacer;
+        Panel topSpacer;
+        Panel clearButtonPanel;
         string defaultSearchText;
         string searchPhrase;
 
@@ -27,7 +27,7 @@ namespace ControlsV5
             DefaultSearchText = Properties.Settings.Default.SearchText;
             // Setting the text here already raises TextChanged, so SearchPhrase starts as the
             // placeholder.
-            textBox1.Text = Properties.Settings.Default.SearchText;
+            searchTextBox.Text = Properties.Settings.Default.SearchText;
         }
         #endregion Constructor(s)
 
@@ -40,9 +40,9 @@ namespace ControlsV5
             set
             {
                 // A shown placeholder is replaced by the new one.
-                var placeholderShown = textBox1.Text == defaultSearchText;
+                var placeholderShown = searchTextBox.Text == defaultSearchText;
                 defaultSearchText = value;
-                if (placeholderShown) textBox1.Text = value;
+                if (placeholderShown) searchTextBox.Text = value;
             }
         }
 
@@ -68,88 +68,88 @@ namespace ControlsV5
             {
                 // Text equal to the placeholder counts as no search, even if the user typed
                 // exactly that phrase.
-                if (textBox1.Text == DefaultSearchText)
+                if (searchTextBox.Text == DefaultSearchText)
                     return string.Empty;
 
-                return textBox1.Text;
+                return searchTextBox.Text;
             }
             set
             {
                 if (this.DesignMode && (this.Parent != null)) this.Parent.Refresh();
-                textBox1.Text = value;
+                searchTextBox.Text = value;
                 // An empty value shows the placeholder again, so the getter still returns
                 // string.Empty.
-                if (textBox1.Text == string.Empty) textBox1.Text = DefaultSearchText;
+                if (searchTextBox.Text == string.Empty) searchTextBox.Text = DefaultSearchText;
             }
         }
         #endregion 
 
-        void panel2_Click(object sender, EventArgs e)
+        void SearchBox_Click(object sender, EventArgs e)
         {
             // This acts only while the placeholder is shown, so clicks during editing never wipe
             // typed text.
-            if (textBox1.Text == DefaultSearchText)
+            if (searchTextBox.Text == DefaultSearchText)
             {
                 try
                 {
                     this.SuspendLayout();
-                    textBox1.SuspendLayout();
-                    panel6.SuspendLayout();
+                    searchTextBox.SuspendLayout();
+                    clearButtonPanel.SuspendLayout();
 
-                    textBox1.Text = string.Empty;
+                    searchTextBox.Text = string.Empty;
 
-                    panel4.BackColor = _SignalColor;
-                    textBox1.BackColor = _SignalColor;
+                    searchBoxPanel.BackColor = _SignalColor;
+                    searchTextBox.BackColor = _SignalColor;
 
-                    panel6.BackgroundImage = ControlsV5.Properties.Resources.ClearActive;
+                    clearButtonPanel.BackgroundImage = ControlsV5.Properties.Resources.ClearActive;
                 }
                 finally
                 {
-                    textBox1.ResumeLayout();
-                    panel6.ResumeLayout();
+                    searchTextBox.ResumeLayout();
+                    clearButtonPanel.ResumeLayout();
                     this.ResumeLayout();
                 }
             }
         }
 
-        void panel1_Click(object sender, EventArgs e)
+        void ClearButton_Click(object sender, EventArgs e)
         {
-            // The signal back colour of panel4 doubles as the "editing" flag. The clear button
+            // The signal back colour of searchBoxPanel doubles as the "editing" flag. The clear button
             // acts only while it is set, so clicks on the placeholder state do nothing.
-            if (panel4.BackColor == _SignalColor) 
+            if (searchBoxPanel.BackColor == _SignalColor) 
             {
                 // Clearing raises SearchChanged with an empty string. Leave then restores the
                 // placeholder, which raises SearchChanged again.
-                textBox1.Text = string.Empty;
-                textBox1_Leave(textBox1, EventArgs.Empty);
-                panel4.Focus();
+                searchTextBox.Text = string.Empty;
+                SearchTextBox_Leave(searchTextBox, EventArgs.Empty);
+                searchBoxPanel.Focus();
             }
         }
 
-        void textBox1_Leave(object sender, EventArgs e)
+        void SearchTextBox_Leave(object sender, EventArgs e)
         {
             // This acts only when the box was left empty. Typed text keeps the highlight and the
             // active clear image.
-            if (textBox1.Text == string.Empty) 
+            if (searchTextBox.Text == string.Empty) 
             {
 
                 try
                 {
                     this.SuspendLayout();
-                    textBox1.SuspendLayout();
-                    panel6.SuspendLayout();
+                    searchTextBox.SuspendLayout();
+                    clearButtonPanel.SuspendLayout();
 
-                    textBox1.Text = DefaultSearchText;
+                    searchTextBox.Text = DefaultSearchText;
 
-                    panel4.BackColor = Color.White;
-                    textBox1.BackColor = Color.White;
+                    searchBoxPanel.BackColor = Color.White;
+                    searchTextBox.BackColor = Color.White;
 
-                    panel6.BackgroundImage = ControlsV5.Properties.Resources.ClearInactive;
+                    clearButtonPanel.BackgroundImage = ControlsV5.Properties.Resources.ClearInactive;
                 }
                 finally
                 {
-                    textBox1.ResumeLayout();
-                    panel6.ResumeLayout();
+                    searchTextBox.ResumeLayout();
+                    clearButtonPanel.ResumeLayout();
                     this.ResumeLayout();
                 }
             }
@@ -158,11 +158,11 @@ namespace ControlsV5
         /// <summary>
         /// Fires SearchChanged event
         /// </summary>
-        void textBox1_TextChanged(object sender, EventArgs e)
+        void SearchTextBox_TextChanged(object sender, EventArgs e)
         {
             // SearchPhrase holds the raw text, including the placeholder whenever it is displayed,
             // unlike SearchText.
-            SearchPhrase = textBox1.Text;
+            SearchPhrase = searchTextBox.Text;
             if (this.SearchChanged != null) SearchChanged(sender, e);
         }
 
@@ -172,21 +172,21 @@ namespace ControlsV5
             set { searchPhrase = value; }
         }
 
-        void label1_MouseEnter(object sender, EventArgs e)
+        void ClearButton_MouseEnter(object sender, EventArgs e)
         {
             // Hover images swap only in the editing state, so the inactive image stays while the
             // placeholder shows.
-            if (panel4.BackColor == _SignalColor)
+            if (searchBoxPanel.BackColor == _SignalColor)
             {
-                panel6.BackgroundImage = ControlsV5.Properties.Resources.ClearHover;
+                clearButtonPanel.BackgroundImage = ControlsV5.Properties.Resources.ClearHover;
             }
         }
 
-        void label1_MouseLeave(object sender, EventArgs e)
+        void ClearButton_MouseLeave(object sender, EventArgs e)
         {
-            if (panel4.BackColor == _SignalColor)
+            if (searchBoxPanel.BackColor == _SignalColor)
             {
-                panel6.BackgroundImage = ControlsV5.Properties.Resources.ClearActive;
+                clearButtonPanel.BackgroundImage = ControlsV5.Properties.Resources.ClearActive;
             }
         }
 
@@ -201,79 +201,79 @@ namespace ControlsV5
 
         void InitializeComponent()
         {
-            textBox1 = new TextBox();
-            panel7 = new Panel();
-            panel8 = new Panel();
-            panel6 = new Panel();
-            panel2 = new Panel();
-            panel4 = new Panel();
-            panel4.SuspendLayout();
+            searchTextBox = new TextBox();
+            bottomSpacer = new Panel();
+            topSpacer = new Panel();
+            clearButtonPanel = new Panel();
+            searchIconPanel = new Panel();
+            searchBoxPanel = new Panel();
+            searchBoxPanel.SuspendLayout();
             this.SuspendLayout();
-            textBox1.BackColor = Color.White;
-            textBox1.BorderStyle = BorderStyle.None;
-            textBox1.Dock = DockStyle.Fill;
-            textBox1.Font = new Font("Microsoft Sans Serif", 12F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(204)));
-            textBox1.ForeColor = Color.FromArgb(0x33, 0x33, 0x33);
-            textBox1.Location = new Point(0x21, 4);
-            textBox1.Name = "textBox1";
-            textBox1.Size = new Size(240, 22);
-            textBox1.TabIndex = 1;
-            textBox1.Click += new EventHandler(panel2_Click);
-            textBox1.TextChanged += new EventHandler(textBox1_TextChanged);
-            textBox1.Leave += new EventHandler(textBox1_Leave);
-            panel7.BackColor = Color.Transparent;
-            panel7.Dock = DockStyle.Bottom;
-            panel7.Location = new Point(0x21, 0x1a);
-            panel7.Name = "panel7";
-            panel7.Size = new Size(0x109, 5);
-            panel7.TabIndex = 2;
-            panel8.BackColor = Color.Transparent;
-            panel8.Dock = DockStyle.Top;
-            panel8.Location = new Point(0x21, 0);
-            panel8.Name = "panel8";
-            panel8.Size = new Size(0x109, 4);
-            panel8.TabIndex = 3;
-            panel6.BackColor = Color.Transparent;
-            panel6.BackgroundImage = ControlsV5.Properties.Resources.ClearInactive;
-            panel6.Dock = DockStyle.Right;
-            panel6.Location = new Point(0x111, 4);
-            panel6.Name = "panel6";
-            panel6.Size = new Size(0x19, 0x16);
-            panel6.TabIndex = 4;
-            panel6.Click += new EventHandler(panel1_Click);
-            panel6.MouseEnter += new EventHandler(label1_MouseEnter);
-            panel6.MouseLeave += new EventHandler(label1_MouseLeave);
-            panel2.BackColor = Color.Transparent;
-            panel2.BackgroundImage = ControlsV5.Properties.Resources.SearchIcon; 
-            panel2.BackgroundImageLayout = ImageLayout.Center;
-            panel2.Dock = DockStyle.Left;
-            panel2.Location = new Point(0, 0);
-            panel2.Name = "panel1";
-            panel2.Size = new Size(0x21, 0x1f);
-            panel2.TabIndex = 0;
-            panel4.BackColor = Color.White;
-            panel4.Controls.Add(this.textBox1);
-            panel4.Controls.Add(this.panel6);
-            panel4.Controls.Add(this.panel7);
-            panel4.Controls.Add(this.panel8);
-            panel4.Controls.Add(this.panel2);
-            panel4.Dock = DockStyle.Fill;
-            panel4.Location = new Point(1, 1);
-            panel4.Margin = new Padding(0);
-            panel4.Name = "panel4";
-            panel4.Size = new Size(0x12a, 0x1f);
-            panel4.TabIndex = 5;
+            searchTextBox.BackColor = Color.White;
+            searchTextBox.BorderStyle = BorderStyle.None;
+            searchTextBox.Dock = DockStyle.Fill;
+            searchTextBox.Font = new Font("Microsoft Sans Serif", 12F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(204)));
+            searchTextBox.ForeColor = Color.FromArgb(0x33, 0x33, 0x33);
+            searchTextBox.Location = new Point(0x21, 4);
+            searchTextBox.Name = "textBox1";
+            searchTextBox.Size = new Size(240, 22);
+            searchTextBox.TabIndex = 1;
+            searchTextBox.Click += new EventHandler(SearchBox_Click);
+            searchTextBox.TextChanged += new EventHandler(SearchTextBox_TextChanged);
+            searchTextBox.Leave += new EventHandler(SearchTextBox_Leave);
+            bottomSpacer.BackColor = Color.Transparent;
+            bottomSpacer.Dock = DockStyle.Bottom;
+            bottomSpacer.Location = new Point(0x21, 0x1a);
+            bottomSpacer.Name = "panel7";
+            bottomSpacer.Size = new Size(0x109, 5);
+            bottomSpacer.TabIndex = 2;
+            topSpacer.BackColor = Color.Transparent;
+            topSpacer.Dock = DockStyle.Top;
+            topSpacer.Location = new Point(0x21, 0);
+            topSpacer.Name = "panel8";
+            topSpacer.Size = new Size(0x109, 4);
+            topSpacer.TabIndex = 3;
+            clearButtonPanel.BackColor = Color.Transparent;
+            clearButtonPanel.BackgroundImage = ControlsV5.Properties.Resources.ClearInactive;
+            clearButtonPanel.Dock = DockStyle.Right;
+            clearButtonPanel.Location = new Point(0x111, 4);
+            clearButtonPanel.Name = "panel6";
+            clearButtonPanel.Size = new Size(0x19, 0x16);
+            clearButtonPanel.TabIndex = 4;
+            clearButtonPanel.Click += new EventHandler(ClearButton_Click);
+            clearButtonPanel.MouseEnter += new EventHandler(ClearButton_MouseEnter);
+            clearButtonPanel.MouseLeave += new EventHandler(ClearButton_MouseLeave);
+            searchIconPanel.BackColor = Color.Transparent;
+            searchIconPanel.BackgroundImage = ControlsV5.Properties.Resources.SearchIcon; 
+            searchIconPanel.BackgroundImageLayout = ImageLayout.Center;
+            searchIconPanel.Dock = DockStyle.Left;
+            searchIconPanel.Location = new Point(0, 0);
+            searchIconPanel.Name = "panel1";
+            searchIconPanel.Size = new Size(0x21, 0x1f);
+            searchIconPanel.TabIndex = 0;
+            searchBoxPanel.BackColor = Color.White;
+            searchBoxPanel.Controls.Add(this.searchTextBox);
+            searchBoxPanel.Controls.Add(this.clearButtonPanel);
+            searchBoxPanel.Controls.Add(this.bottomSpacer);
+            searchBoxPanel.Controls.Add(this.topSpacer);
+            searchBoxPanel.Controls.Add(this.searchIconPanel);
+            searchBoxPanel.Dock = DockStyle.Fill;
+            searchBoxPanel.Location = new Point(1, 1);
+            searchBoxPanel.Margin = new Padding(0);
+            searchBoxPanel.Name = "panel4";
+            searchBoxPanel.Size = new Size(0x12a, 0x1f);
+            searchBoxPanel.TabIndex = 5;
             base.AutoScaleDimensions = new SizeF(6F, 13F);
             base.AutoScaleMode = AutoScaleMode.Font;
             this.BackColor = Color.FromArgb(0xa1, 0xa1, 0xa1);
-            base.Controls.Add(this.panel4);
+            base.Controls.Add(this.searchBoxPanel);
             this.DoubleBuffered = true;
             base.Name = "SearchControl";
             base.Padding = new Padding(1);
             base.Size = new Size(300, 0x21);
-            base.Click += new EventHandler(panel2_Click);
-            panel4.ResumeLayout(false);
-            panel4.PerformLayout();
+            base.Click += new EventHandler(SearchBox_Click);
+            searchBoxPanel.ResumeLayout(false);
+            searchBoxPanel.PerformLayout();
             this.ResumeLayout(false);
         }
     }
