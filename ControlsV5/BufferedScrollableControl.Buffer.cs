@@ -127,7 +127,7 @@ namespace ControlsV5
         /// The view's top row moved one down: the buffer's top row control takes the data after
         /// the buffer's end and goes to the bottom. Returns that control.
         /// </summary>
-        protected TControl ShiftBufferForward(int absd, int newPos, bool refreshRequired)
+        protected TControl ShiftBufferForward(int absoluteDifference, int newPos, bool refreshRequired)
         {
             List<TControl> tControls = TControlsCollection.ToList();
             int start = BufferStart(newPos);
@@ -135,7 +135,7 @@ namespace ControlsV5
             tControls.RemoveAt(0);
             tControls.Add(moved);
             moved.SetData(TDataList[start + TotalBufferLength - 1], refreshRequired);
-            panelContent.Top += TControlsHeightsList[start - 1] - absd;
+            panelContent.Top += TControlsHeightsList[start - 1] - absoluteDifference;
             LayOut(tControls, start, refreshRequired);
             return moved;
         }
@@ -144,7 +144,7 @@ namespace ControlsV5
         /// The view's top row moved one up: the buffer's bottom row control takes the data before
         /// the buffer's start and goes to the top. Returns that control.
         /// </summary>
-        protected TControl ShiftBufferBackward(int absd, int newPos, bool refreshRequired)
+        protected TControl ShiftBufferBackward(int absoluteDifference, int newPos, bool refreshRequired)
         {
             List<TControl> tControls = TControlsCollection.ToList();
             int start = BufferStart(newPos);
@@ -152,7 +152,7 @@ namespace ControlsV5
             tControls.RemoveAt(tControls.Count - 1);
             tControls.Insert(0, moved);
             moved.SetData(TDataList[start], refreshRequired);
-            panelContent.Top -= TControlsHeightsList[start] - absd;
+            panelContent.Top -= TControlsHeightsList[start] - absoluteDifference;
             LayOut(tControls, start, refreshRequired);
             return moved;
         }
